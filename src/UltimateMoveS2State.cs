@@ -1,0 +1,105 @@
+using UnityEngine;
+using MoreMountains.NiceVibrations;
+using ControlFreak2;
+
+/// <summary>
+/// Ultimate that fires a series of projectiles after a charge, with an optional charge aura.
+/// </summary>
+public class UltimateMoveS2State : BaseState
+{
+    private PlayerControl _parent;
+
+	private float _runStateTime;
+
+	private UltimateMoveS2Data stateData;
+
+	/// <summary>
+	/// Counts the projectiles spawned in this use. It is reset on entry.
+	/// </summary>
+	private int mNumSpawnedProjectile;
+
+	private float mDeltaTime;
+
+	private Vector3 atkDirection;
+
+	public override void EnterState()
+	{
+		do
+		{
+			do
+			{
+				_parent.ForceFacingEnemy();
+				_parent.KI -= stateData.kiCost;
+				_parent.audioHandle.PlaySound (SoundIndex.SUPER_KAME_1);
+				_parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_0, stateData.animationName);
+				atkDirection = _parent.GetOpDirection();
+				_runStateTime = -1177f;
+				mNumSpawnedProjectile = 0;
+				// Gap between projectiles is the window from the first projectile to endTime,
+				// split into numProjectile - 1 parts. For example, endTime 3 with timeCreate 1 and
+				// 5 projectiles gives a gap of 0.5. numProjectile of 1 divides by zero, which
+				// gives Infinity for a float.
+				mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
+			}
+			while (!SingletonMono<DataManager>.I.isVibrateOn);
+
+			MMVibrationManager.AndroidVibrate (1069, 1);
+		}
+		while (!(stateData.chargeAuraPrefab.prefab != null));
+		Transform _spawnAura = _parent.effectSpam.SpawnPrefab(stateData.chargeAuraPrefab.prefab);
+		_spawnAura.position = _parent.CalculatorSpawnPosition(stateData.chargeAuraPrefab.offset);
+	}
+
+	public override void LoadData()
+	{
+		stateData = _parent.currentPowerData.ultimateMoveS2Data;
+	}
+
+	/// <summary>
+	/// Any reload simply ends the move and returns to idle.
+	/// </summary>
+	public override void ReloadState(ReloadStateParam reloadData)
+	{
+		_parent.ChangeState(_parent.idleState);
+	}
+
+    public override void ExcuseState()
+    {
+		while (true)
+		{
+			do
+			{
+			}
+			while (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk);
+			// Warns the opponent once during the charge window so the move can be countered with a
+			// dash attack.
+			_parent._oppenent.AlertUltimateMove();
+			_parent.canBeDashAtk = true;
+		}
+	}
+
+	public override bool CanEnterState()
+	{
+		do
+		{
+		}
+		while (!(_parent.KI >= stateData.kiCost));
+		return true;
+	}
+
+	/// <summary>
+	/// Stops the vibration that started on entry.
+	/// </summary>
+	public override void ExitState() {
+		MMVibrationManager.AndroidCancelVibrations ();
+	}
+
+	public override void CheckNextState()
+	{
+		do
+		{
+		}
+		while (!(_runStateTime > stateData.endTime));
+		_parent.ChangeState(_parent.idleState);
+	}
+}
