@@ -184,7 +184,7 @@ public partial class CasinoView : View
         }
         else if (type == CasinoRewardType.FIGHTER)
         {
-            SingletonMono<DataManager>.I.UnlockNewCharacter(CurrencyType.ZENIE, 0, ConfigDataManager.configFighter.records[newUnlockFighterIndex].name);
+            SingletonMono<DataManager>.I.UnlockNewCharacter(CurrencyType.ZENI, 0, ConfigDataManager.configFighter.records[newUnlockFighterIndex].name);
             messageDialogParams.msg = string.Format("Congratulations! You unlock {0}!!", ConfigDataManager.configFighter.records[newUnlockFighterIndex].display_name);
             // A fighter unlock rebuilds the reward table and redraws the wheel, so the unlocked
             // fighter is not offered again.
@@ -319,7 +319,7 @@ public partial class CasinoView : View
                // picked before it started.
                StartCoroutine(RewardCoroutine(spinRewardDatas[rewardId].type, spinRewardDatas[rewardId].amount));
            });
-        SingletonMono<DataManager>.I.UpdateDailyMission(DailyMissionType.USE_CASINO, 1);
+        SingletonMono<DataManager>.I.UpdateDailyMission(MissionName.USE_CASINO, 1);
     }
 
     void TeleportCoroutine(string source)

@@ -1,3 +1,4 @@
+using Platform.GameData;
 using System;
 using System.Collections.Generic;
 

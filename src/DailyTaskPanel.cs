@@ -133,7 +133,7 @@ public class DailyTaskPanel : MonoBehaviour
             // With doubling bought, a reward of 50 pays 100. A reward type other than ZENIE or
             // DIAMOND pays nothing, but the task is still marked claimed.
             bool doubleReward = SingletonMono<DataManager>.I.saveData.doubleDailyTaskReward;
-            if (record.reward_type == CurrencyType.ZENIE)
+            if (record.reward_type == CurrencyType.ZENI)
             {
                 SingletonMono<DataManager>.I.AddZeni((doubleReward ? 2 : 1) * record.reward);
             }
@@ -144,7 +144,7 @@ public class DailyTaskPanel : MonoBehaviour
             SingletonMono<DataManager>.I.ClaimedDailyMission(record.id);
             // Claiming a task itself counts toward the daily mission of type
             // NUMBER_OPEN_PANEL_DAILY_REWARD.
-            SingletonMono<DataManager>.I.UpdateDailyMission(DailyMissionType.NUMBER_OPEN_PANEL_DAILY_REWARD, 1);
+            SingletonMono<DataManager>.I.UpdateDailyMission(MissionName.NUMBER_OPEN_PANEL_DAILY_REWARD, 1);
         }
         else
         {
@@ -172,7 +172,7 @@ public class DailyTaskPanel : MonoBehaviour
             ConfigDailyMissionRecord record = ConfigDataManager.configDailyMission.records[i];
             DailyTaskData data = SingletonMono<DataManager>.I.GetDailyMission(record.id);
 
-            dailyTaskList[i].OBJ_ZENIE.SetActive(record.reward_type == CurrencyType.ZENIE);
+            dailyTaskList[i].OBJ_ZENIE.SetActive(record.reward_type == CurrencyType.ZENI);
             dailyTaskList[i].OBJ_DIAMOND.SetActive(record.reward_type == CurrencyType.DIAMOND);
             dailyTaskList[i].LBL_REWARD.text = "x"+record.reward * (doubleReward ? 2 : 1);
             if (data.isClaimed)

@@ -391,7 +391,7 @@ public class GameSaveData
         var records = ConfigDataManager.configFighter.records;
         for (int i = 0; i < records.Count; i++)
         {
-            if (records[i].price_type == ePriceType.ZENI && records[i].unlock_price == 0)
+            if (records[i].price_type == CurrencyType.ZENI && records[i].unlock_price == 0)
             {
                 unlockCharacter_.Add(ConfigDataManager.configFighter.records[i].name);
             }

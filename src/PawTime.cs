@@ -1,6 +1,6 @@
 using System;
 
-public class TimeUtility
+public class DateTimeHelper
 {
     public static int TimeEndOfDay()
     {
@@ -24,7 +24,7 @@ public class TimeUtility
 }
 
 
-public class SceneIndex2
+public class SceneIndex
 {
     public static int BootScene = 0;
     public static int EmptyScene = 1;

@@ -32,7 +32,7 @@ public class ShopItem : MonoBehaviour
     /// </summary>
     public void SetPrice(CurrencyType type, int amount, int currentAmong)
     {
-        IMG_ZENIE.gameObject.SetActive(type == CurrencyType.ZENIE);
+        IMG_ZENIE.gameObject.SetActive(type == CurrencyType.ZENI);
         IMG_DIAMOND.gameObject.SetActive(type == CurrencyType.DIAMOND);
 
         if (type == CurrencyType.ADS)

@@ -432,7 +432,7 @@ public class ShopView : View
         var characterRecord = ConfigDataManager.configFighter.records[fighterIndex];
         // Coin and gem prices need enough balance; video-type prices pass without a check because
         // the watch count was already compared by the caller.
-        if(characterRecord.price_type == CurrencyType.ZENIE
+        if(characterRecord.price_type == CurrencyType.ZENI
             && SingletonMono<DataManager>.I.zeni >= Mathf.Abs(characterRecord.unlock_price)
             ||
             characterRecord.price_type == CurrencyType.DIAMOND

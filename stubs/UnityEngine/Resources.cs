@@ -1,0 +1,154 @@
+// Stand-in for UnityEngine.Resources, ScriptableObject and the art asset types (Unity engine).
+// Load reads Resources/<path>.json beside the build: a ScriptableObject (its "class" key names the
+// class) or a prefab (see Prefab.cs). Art (sprites, textures, materials, audio clips, fonts) is a
+// blank placeholder named after its path; no art files exist. Loads are cached, as in Unity.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        /// <summary>The folder the Resources files are read from (beside the build output).</summary>
+        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        internal static void ClearCache() { cache.Clear(); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (typeof(Asset).IsAssignableFrom(systemTypeInstance))
+            {
+                string key = systemTypeInstance.Name + ":" + path;
+                if (!cache.TryGetValue(key, out Object art))
+                {
+                    art = (Object)Activator.CreateInstance(systemTypeInstance, true);
+                    art.name = Path.GetFileName(path);
+                    cache[key] = art;
+                }
+                return art;
+            }
+            if (!cache.TryGetValue(path, out Object loaded))
+            {
+                string file = Path.Combine(Root, path + ".json");
+                if (!File.Exists(file)) return null;
+                JObject json = JObject.Parse(File.ReadAllText(file));
+                loaded = json["class"] != null ? LoadScriptable(json, path) : Prefab.Build(json, path);
+                cache[path] = loaded;
+            }
+            if (loaded is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance);
+            return systemTypeInstance.IsInstanceOfType(loaded) ? loaded : null;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> list = new List<T>();
+            string dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return list.ToArray();
+            foreach (string file in Directory.GetFiles(dir, "*.json"))
+            {
+                T item = Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(file)).Replace('\\', '/'));
+                if (item != null) list.Add(item);
+            }
+            return list.ToArray();
+        }
+
+        static Object LoadScriptable(JObject json, string path)
+        {
+            Type type = FindType((string)json["class"]);
+            ScriptableObject so = ScriptableObject.CreateInstance(type);
+            json.Remove("class");
+            JsonConvert.PopulateObject(json.ToString(), so);
+            so.name = Path.GetFileName(path);
+            return so;
+        }
+
+        /// <summary>Finds a game or plug-in class by its name (or full name).</summary>
+        public static Type FindType(string name)
+        {
+            if (types.TryGetValue(name, out Type found)) return found;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try { all = a.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { all = e.Types; }
+                foreach (Type t in all)
+                {
+                    if (t != null && (t.FullName == name || t.Name == name) && !t.IsGenericTypeDefinition)
+                    {
+                        types[name] = t;
+                        return t;
+                    }
+                }
+            }
+            throw new TypeLoadException("No class named " + name);
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation op = new AsyncOperation();
+            op.Complete();
+            return op;
+        }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = type.Name;
+            return so;
+        }
+    }
+
+    /// <summary>Base of the blank art placeholders.</summary>
+    public abstract class Asset : Object { }
+
+    public class Texture : Asset
+    {
+        public int width => 0;
+        public int height => 0;
+    }
+
+    public class Texture2D : Texture { }
+
+    public class Sprite : Asset
+    {
+        public Texture2D texture { get; } = new Texture2D();
+        public Rect rect => new Rect(0f, 0f, 0f, 0f);
+    }
+
+    public class Material : Asset
+    {
+        public Color color { get; set; } = Color.white;
+        public void SetFloat(string property, float value) { }
+        public void SetColor(string property, Color value) { }
+    }
+
+    public class Shader : Asset
+    {
+        public static Shader Find(string name) { return Resources.Load<Shader>(name); }
+    }
+
+    public class Font : Asset { }
+
+    public class AudioClip : Asset
+    {
+        public float length => 1f;
+    }
+}
