@@ -6,7 +6,7 @@ using UnityEngine;
 /// Dash attack state that pushes the character along the attack direction until it connects with
 /// the opponent.
 /// </summary>
-public class PushSuperMoveState : BaseState
+public class PushSuperMoveState : BasicState
 {
 	private PlayerControl _parent;
 

@@ -6,7 +6,7 @@ using ControlFreak2;
 /// <summary>
 /// Charged ultimate that spends KI on entry and warns the opponent while it charges.
 /// </summary>
-public class UltimateMoveS1State : BaseState
+public class UltimateMoveS1State : BasicState
 {
     private PlayerControl _parent;
 

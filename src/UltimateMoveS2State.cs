@@ -5,7 +5,7 @@ using ControlFreak2;
 /// <summary>
 /// Ultimate that fires a series of projectiles after a charge, with an optional charge aura.
 /// </summary>
-public class UltimateMoveS2State : BaseState
+public class UltimateMoveS2State : BasicState
 {
     private PlayerControl _parent;
 

@@ -5,7 +5,7 @@ using ControlFreak2;
 /// <summary>
 /// Ultimate with a charge aura and a single projectile, which is tracked by isSpawnProjectile.
 /// </summary>
-public class UltimateMoveS3State : BaseState
+public class UltimateMoveS3State : BasicState
 {
     private PlayerControl _parent;
 

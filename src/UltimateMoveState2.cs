@@ -8,7 +8,7 @@ using ControlFreak2;
 /// Ultimate with staged prepare and aura effects followed by a beam projectile. Spawned effects are
 /// tracked so they can be despawned on exit.
 /// </summary>
-public class UltimateMoveState2 : BaseState
+public class UltimateMoveState2 : BasicState
 {
     private PlayerControl _parent;
 

@@ -5,7 +5,7 @@ using ControlFreak2;
 /// Win state: records the victory and current HP, then plays the win pose once the character is on
 /// the ground.
 /// </summary>
-public class VictoryState : BaseState
+public class VictoryState : BasicState
 {
     private PlayerControl _parent;
 

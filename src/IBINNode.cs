@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a saved data node.
+/// </summary>
+public interface IBINNode
+{
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace RalraLia
+{
+	public static class TransformExtensions
+	{
+		/// <summary>
+		/// Finds a descendant by name at any depth, nearest first; null when there is none.
+		/// </summary>
+		public static Transform FindDeepChild(this Transform parent, string name)
+		{
+			foreach (Transform child in parent)
+			{
+				if (child.name == name)
+				{
+					return child;
+				}
+			}
+			foreach (Transform child in parent)
+			{
+				Transform found = child.FindDeepChild(name);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+	}
+}
