@@ -132,7 +132,7 @@ public class InGameManager : SingletonMono<InGameManager>
 
 			// Hell mode raises the NPC's HP by 20%. The tutorial quarter is applied afterwards,
 			// e.g. 1000 becomes 1200, then 300.
-			if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.HELL)
+			if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EXPERT)
 			{
 				fighterDatas[i].maxHP = (int)(fighterDatas[i].maxHP*1.2f);
 			}

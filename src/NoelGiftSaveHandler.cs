@@ -3,7 +3,7 @@ using RalraLia;
 /// <summary>
 /// Registers the seasonal gift's save data with SaveGameManager and asks it to save.
 /// </summary>
-public class NoelGiftSaveHandler
+public class NoelGiftSaveHandler : ISaveData
 {
 	public static string sNoelGiftFighter = "Boss61";
 

@@ -51,7 +51,7 @@ public class NpcControl : BaseCharacter
 
 	private void LoadComponent()
 	{
-		gameObject.name = "NPC_" + currentPowerData.fighterName;
+		this.gameObject.name = "NPC_" + currentPowerData.fighterName;
 		_trans = transform;
 		attackOriginTransform = _trans.Find("BODY");
 		// The empty child of BODY is used as a probe by CalculatorSpawnPosition to turn a local
@@ -136,8 +136,8 @@ public class NpcControl : BaseCharacter
 
 	public void PowerUpLevel()
 	{
-		currentPowerIndex++;
-		if (currentPowerIndex < powerInfoList.Length)
+		currentLVPower++;
+		if (currentLVPower < powerInfoList.Length)
 		{
 			if (!previousPowerData.animatorController.Equals(currentPowerData.animatorController))
 			{
@@ -175,7 +175,7 @@ public class NpcControl : BaseCharacter
 		{
 			// Past the last level the index is pinned back to the final entry, so extra calls
 			// leave the stats unchanged.
-			currentPowerIndex = powerInfoList.Length - 1;
+			currentLVPower = powerInfoList.Length - 1;
 		}
 	}
 

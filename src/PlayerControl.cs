@@ -128,8 +128,8 @@ public class PlayerControl : BaseCharacter
     /// </summary>
     public void PowerUpLevel()
     {
-        currentPowerLevel++;
-        if (currentPowerLevel < powerInfoList.Length)
+        currentLVPower++;
+        if (currentLVPower < powerInfoList.Length)
         {
             // Skin is reloaded only when the animator controller actually differs from the
             // previous level.
@@ -169,7 +169,7 @@ public class PlayerControl : BaseCharacter
         }
         else
         {
-            currentPowerLevel = powerInfoList.Length - 1;
+            currentLVPower = powerInfoList.Length - 1;
         }
     }
     #region Override method
@@ -223,7 +223,7 @@ public class PlayerControl : BaseCharacter
     /// </summary>
     void DecreHP(int dameValue)
     {
-        if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.HELL)
+        if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EXPERT)
         {
             dameValue = (int)(dameValue * 1.2f);
         }

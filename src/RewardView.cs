@@ -140,7 +140,7 @@ public class RewardView : View
             }
         }
 
-        if (SingletonMono<GameManager>.I.gameMode == GameMode.STORYMODE)
+        if (SingletonMono<GameManager>.I.gameMode == GameMode.STORY)
         {
             SingletonMono<DataManager>.I.UpdateDailyMission(MissionName.ARCADEGAMEMODE, 1);
         }

@@ -38,7 +38,7 @@ public class SelectModeView : View
             // While tournament is selected, the tournament path of OnSelectMode runs again, so the
             // shown difficulty returns to the running tournament's one; this is what the dialog's
             // No button relies on.
-            OnSelectMode(4);
+            OnSelectMode(5);
         }
     }
     public void OnBack()
@@ -62,7 +62,7 @@ public class SelectModeView : View
         {
             curDifficult = Singleton<TournamentManager>.I.CurrentDifficult;
         }
-        else if (curMode == GameMode.ARCADE)
+        else if (curMode == GameMode.STORY)
         {
             curDifficult = defaultDifficult;
         }
@@ -104,7 +104,7 @@ public class SelectModeView : View
         FIGHTER_REWARD.SetActive(false);
         // The fighter reward replaces the numeric rewards only on a HELL tournament while
         // sTournamentMainView.sFighterRewardName's fighter is still locked.
-        if (curMode == GameMode.TOURNAMENT && !isFightUnlock && curDifficult == GameDifficult.HELL)
+        if (curMode == GameMode.TOURNAMENT && !isFightUnlock && curDifficult == GameDifficult.EXPERT)
         {
             LBL_REWARD_DIAMOND.transform.parent.gameObject.SetActive(false);
             FIGHTER_REWARD.SetActive(true);
@@ -123,7 +123,7 @@ public class SelectModeView : View
        
         // Arcade and versus each keep the last difficulty shown for them, so switching modes and
         // back restores it.
-        if (curMode== GameMode.ARCADE)
+        if (curMode== GameMode.STORY)
         {
             defaultDifficult = curDifficult;
         }
@@ -158,7 +158,7 @@ public class SelectModeView : View
         }
         else if (curDifficult == GameDifficult.HARD)
         {
-            curDifficult = GameDifficult.HELL;
+            curDifficult = GameDifficult.EXPERT;
         }
         else {
             curDifficult = GameDifficult.EASY;
@@ -175,7 +175,7 @@ public class SelectModeView : View
         AudioManager.I.PlaySound(MenuSoundIndex.CLICK);
         GameManager.I.gameMode = curMode;
         GameManager.I.gameDifficult = curDifficult;
-        if (curMode == GameMode.ARCADE || curMode == GameMode.SURVIVAL)
+        if (curMode == GameMode.STORY || curMode == GameMode.SURVIVAL)
         {
             GlobalGUI.I.loadUIView.StartoadView(delegate
             {

@@ -28,7 +28,7 @@ public class TournamentMainView : View
     {
         // The fighter reward shows only on HELL difficulty while that fighter is still locked;
         // once unlocked, HELL falls back to the diamond reward.
-        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(sFighterRewardName) && SingletonMono<GameManager>.I.gameDifficult == GameDifficult.HELL)
+        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(sFighterRewardName) && SingletonMono<GameManager>.I.gameDifficult == GameDifficult.EXPERT)
         {
             FighterReward.SetActive(true);
             DiamondReward.SetActive(false);
@@ -39,8 +39,8 @@ public class TournamentMainView : View
             FighterReward.SetActive(false);
             // Difficulties above ARCADE pay diamonds and ARCADE or below pays coins, so exactly
             // one of these two labels is active.
-            DiamondReward.SetActive(SingletonMono<GameManager>.I.gameDifficult > GameDifficult.ARCADE);
-            CoinReward.SetActive(SingletonMono<GameManager>.I.gameDifficult <= GameDifficult.ARCADE);
+            DiamondReward.SetActive(SingletonMono<GameManager>.I.gameDifficult > GameDifficult.MEDIUM);
+            CoinReward.SetActive(SingletonMono<GameManager>.I.gameDifficult <= GameDifficult.MEDIUM);
             DiamondReward.GetComponent<Text>().text = string.Format("Champion Reward:     x{0}", Singleton<TournamentManager>.I.GetDiamondReward(SingletonMono<GameManager>.I.gameDifficult));
             // The coin label takes its amount from the same GetDiamondReward call, so both labels
             // always show the same number.
@@ -144,7 +144,7 @@ public class TournamentMainView : View
                         ViewManager.BackEmptyWithView(ViewIndex.SelectModeView, null, null);
                     });
                 };
-                if (!SingletonMono<DataManager>.I.IsUnlockCharacter(sFighterRewardName) && Singleton<TournamentManager>.I.CurrentDifficult == GameDifficult.HELL)
+                if (!SingletonMono<DataManager>.I.IsUnlockCharacter(sFighterRewardName) && Singleton<TournamentManager>.I.CurrentDifficult == GameDifficult.EXPERT)
                 {
                     mParam.msg = "You have win Great Fighter SSJ4!!";
                     // The fighter is unlocked with currency type ADS and a cost of 0, which makes
@@ -152,7 +152,7 @@ public class TournamentMainView : View
                     SingletonMono<DataManager>.I.UnlockNewCharacter(CurrencyType.ADS, 0, sFighterRewardName);
                     SingletonMono<DataManager>.I.SaveGameData();
                 }
-                else if (Singleton<TournamentManager>.I.CurrentDifficult > GameDifficult.ARCADE)
+                else if (Singleton<TournamentManager>.I.CurrentDifficult > GameDifficult.MEDIUM)
                 {
                     mParam.msg = string.Format("You have win {0} Diamond!!", Singleton<TournamentManager>.I.GetDiamondReward(Singleton<TournamentManager>.I.CurrentDifficult));
                     SingletonMono<DataManager>.I.AddDiamond(Singleton<TournamentManager>.I.GetDiamondReward(Singleton<TournamentManager>.I.CurrentDifficult));

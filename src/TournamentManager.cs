@@ -18,8 +18,8 @@ public class TournamentManager : Singleton<TournamentManager>, ISaveData
     {
         {GameDifficult.EASY, GameDifficult.EASY, GameDifficult.MEDIUM, GameDifficult.MEDIUM},
         {GameDifficult.MEDIUM, GameDifficult.MEDIUM, GameDifficult.HARD, GameDifficult.HARD},
-        {GameDifficult.HARD, GameDifficult.HARD, GameDifficult.HELL, GameDifficult.HELL},
-        {GameDifficult.HELL, GameDifficult.HELL, GameDifficult.HELL, GameDifficult.HELL}
+        {GameDifficult.HARD, GameDifficult.HARD, GameDifficult.EXPERT, GameDifficult.EXPERT},
+        {GameDifficult.EXPERT, GameDifficult.EXPERT, GameDifficult.EXPERT, GameDifficult.EXPERT}
     };
 
     private static string[] invalidBot = new string[]

@@ -30,3 +30,15 @@ namespace UnityEngine.Serialization
         public FormerlySerializedAsAttribute(string oldName) { }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>AddComponent adds the required components first, as in Unity.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+}

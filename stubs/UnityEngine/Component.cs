@@ -23,6 +23,7 @@ namespace UnityEngine
         public bool TryGetComponent<T>(out T component) { return gameObject_.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
+        public Component GetComponentInChildren(Type type) { return gameObject_.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject_.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject_.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }

@@ -57,6 +57,10 @@ namespace UnityEngine
                 transform = replacement;
                 return replacement;
             }
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
@@ -152,6 +156,19 @@ namespace UnityEngine
         {
             T[] found = GetComponentsInChildren<T>(includeInactive);
             return found.Length > 0 ? found[0] : default(T);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            if (!activeInHierarchy) return null;
+            Component c = GetComponent(type);
+            if (c != null) return c;
+            foreach (Transform child in transform.children)
+            {
+                c = child.gameObject.GetComponentInChildren(type);
+                if (c != null) return c;
+            }
+            return null;
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }

@@ -110,6 +110,18 @@ namespace UnityEngine
             return loaded;
         }
 
+        /// <summary>Builds a scene object with these components, gives its unset reference fields
+        /// blank objects, then wakes it (Awake, OnEnable) as a loaded scene does.</summary>
+        public static GameObject Create(string name, Transform parent, params Type[] components)
+        {
+            GameObject go = new GameObject(name, true);
+            if (parent != null) go.transform.SetParentRaw(parent);
+            foreach (Type t in components) go.AddComponent(t);
+            FillBlanks(go, 0);
+            go.Activate(null);
+            return go;
+        }
+
         /// <summary>Gives every unset serialized reference field in the tree a blank object of its
         /// type, as the inspector wiring that is not here would.</summary>
         public static void FillBlanks(GameObject root) { FillBlanks(root, 0); }

@@ -135,7 +135,14 @@ namespace UnityEngine
 
     public class Material : Asset
     {
-        public Color color { get; set; } = Color.white;
+        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] Vector2 m_Scale = Vector2.one;
+        [SerializeField] Vector2 m_Offset;
+
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public Vector2 mainTextureScale { get { return m_Scale; } set { m_Scale = value; } }
+        public Vector2 mainTextureOffset { get { return m_Offset; } set { m_Offset = value; } }
+        public void SetTextureOffset(string name, Vector2 value) { if (name == "_MainTex") mainTextureOffset = value; }
         public void SetFloat(string property, float value) { }
         public void SetColor(string property, Color value) { }
     }

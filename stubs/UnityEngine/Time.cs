@@ -64,6 +64,7 @@ namespace UnityEngine
         public static string dataPath => AppContext.BaseDirectory;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static bool runInBackground { get; set; }
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static string persistentDataPath
         {

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the engine stand-in afresh on its own save folder.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+        EngineLoop.Reset();
+        UnityEngine.Random.InitState(7);
+    }
+
+    /// <summary>Loads the config tables through the game's ConfigDataManager.</summary>
+    protected static void LoadConfig()
+    {
+        bool loaded = false;
+        SingletonMono<ConfigDataManager>.I.Init(() => loaded = true);
+        EngineLoop.Frames(2);
+        Assert.True(loaded);
+    }
+
+    /// <summary>Boots the game through the host's scenes until it settles.</summary>
+    protected static void Boot(float seconds = 5f)
+    {
+        Scenes.Boot();
+        EngineLoop.Run(seconds);
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+        if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+    }
+}
