@@ -326,6 +326,7 @@ public class MenuView : View
         // This runs before the casino, starter pack and daily task checks below, so they read
         // state after any new-day reset.
         SingletonMono<DataManager>.I.CheckResetNewDay();
+        UpdateDailyLoginRemain();
         UpdateCasinoRemain();
         CheckStarterPackRemain();
         // The task note shows only when CheckDailyTask reports something; opening the panel clears

@@ -133,13 +133,34 @@ namespace UnityEngine
                 if (!(c is MonoBehaviour)) continue;
                 foreach (FieldInfo f in FieldSerializer.Fields(c.GetType()))
                 {
-                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(HideInInspector))) continue;
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType))
+                    {
+                        if (f.GetValue(c) == null) f.SetValue(c, Empty(f.FieldType, 0));
+                        continue;
+                    }
+                    if (f.IsDefined(typeof(HideInInspector))) continue;
                     if (f.GetValue(c) is Object existing && existing != null) continue;
                     Object blank = Blank(go, f.Name, f.FieldType, depth);
                     if (blank != null) f.SetValue(c, blank);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray()) FillBlanks(child.gameObject, depth);
+        }
+
+        /// <summary>What Unity's serializer leaves in a field the scene does not set: an empty
+        /// string, array or list, or a new serializable object.</summary>
+        static object Empty(Type type, int depth)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type.IsValueType || depth >= BlankDepth || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            object value = Activator.CreateInstance(type);
+            foreach (FieldInfo f in FieldSerializer.Fields(type))
+            {
+                if (!typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(value) == null) f.SetValue(value, Empty(f.FieldType, depth + 1));
+            }
+            return value;
         }
 
         static Object Blank(GameObject owner, string fieldName, Type type, int depth)
@@ -152,6 +173,7 @@ namespace UnityEngine
             }
             if (typeof(MonoBehaviour).IsAssignableFrom(type) && depth >= BlankDepth) return null;
             GameObject child = new GameObject(fieldName, owner.IsBuilding);
+            if (owner.transform is RectTransform) child.AddComponent<RectTransform>();
             child.transform.SetParentRaw(owner.transform);
             Object result = type == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(type) ? child.AddComponent(type) : child.AddComponent(type);
             if (typeof(MonoBehaviour).IsAssignableFrom(type)) FillBlanks(child, depth + 1);
