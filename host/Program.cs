@@ -1,5 +1,5 @@
 // The start: boots the game as Unity would, runs its frames and hands the player's commands to it.
-// Commands, one a line: tap TYPE.METHOD [ARG] | press/hold/release NAME | axis X Y | key NAME |
+// Commands, one a line: tap TYPE.METHOD [ARG] | click BUTTON [LABEL] | press/hold/release NAME | axis X Y | key NAME |
 // wait SECONDS | frames N | show | quit
 using System;
 using System.Globalization;
@@ -47,6 +47,10 @@ public static class Commands
         {
             case "tap":
                 Tap(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+                EngineLoop.Step();
+                return "";
+            case "click":
+                Click(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
                 EngineLoop.Step();
                 return "";
             case "press":
@@ -112,7 +116,18 @@ public static class Commands
         }
     }
 
-    /// <summary>The current view, the open dialogs and the text of their active labels.</summary>
+    /// <summary>Presses the last active button named NAME (the one beside the label LABEL, when
+    /// given), as a touch on it would.</summary>
+    public static void Click(string name, string label)
+    {
+        Button button = Object.FindObjectsOfType<Button>().LastOrDefault(b => b.name == name
+            && (label == null || b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == label)));
+        if (button == null) throw new ArgumentException("no active button " + name);
+        button.onClick.Invoke();
+    }
+
+    /// <summary>The current view, the open dialogs and the text of their active labels; in battle
+    /// also both hubs' HP fill and KI.</summary>
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
@@ -120,6 +135,14 @@ public static class Commands
         View view = Object.FindObjectsOfType<View>().LastOrDefault();
         sb.AppendLine("view: " + (view != null ? view.GetType().Name : "none"));
         if (view != null) Labels(sb, view.gameObject);
+        InGameGUI gui = Object.FindObjectOfType<InGameGUI>();
+        if (gui != null)
+        {
+            foreach (Hub hub in new[] { gui.p1Hub, gui.p2Hub })
+            {
+                sb.AppendLine("  " + hub.name + ": HP " + hub.IMG_HP.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " KI " + hub.TXT_KI.text);
+            }
+        }
         foreach (BaseDialog dialog in Object.FindObjectsOfType<BaseDialog>())
         {
             sb.AppendLine("dialog: " + dialog.GetType().Name + " (" + dialog.dialogID + ")");

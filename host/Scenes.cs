@@ -3,6 +3,7 @@
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -61,7 +62,22 @@ public static class Scenes
     {
         GameObject camera = Prefab.Create("Main Camera", null, typeof(Camera), typeof(CameraFxHandle));
         camera.tag = "MainCamera";
-        Prefab.Create("InGameGUI", null, typeof(InGameGUI));
+        Prefab.Create("CameraShake", camera.transform, typeof(CameraShake));
+        InGameGUI gui = Prefab.Create("InGameGUI", null, typeof(InGameGUI)).GetComponent<InGameGUI>();
+        // Each combo counter sits in its own panel, shown while a combo runs.
+        foreach (Text combo in new[] { gui.ComboTextP1, gui.ComboTextP2 })
+        {
+            GameObject panel = new GameObject(combo.name + "Panel");
+            panel.transform.SetParent(gui.transform);
+            combo.transform.SetParent(panel.transform);
+            panel.SetActive(false);
+        }
+        // The banners and buttons wait hidden until the match shows them; "ready" and "KO" pop in
+        // from zero.
+        gui.readyImg.localScale = gui.koImg.localScale = Vector3.zero;
+        foreach (Transform banner in new[] { gui.fightImg, gui.koImg, gui.winImg, gui.loseImg }) banner.gameObject.SetActive(false);
+        gui.menuBtn.SetActive(false);
+        gui.pushBtn.SetActive(false);
         Prefab.Create("InGameManager", null, typeof(InGameManager));
     }
 }

@@ -5,8 +5,9 @@ public class DailyRewardDialog : BaseDialog
 {
 	public override void Setup(DialogParams dialogParams)
 	{
-		// A listener is added on each Setup without removing old ones, so repeat opens stack claim
-		// handlers.
+		// The pooled dialog is set up again on each open, so the old listener goes first; one tap
+		// claims one day.
+		this.ClaimButton.onClick.RemoveAllListeners();
 		this.ClaimButton.onClick.AddListener(delegate()
 		{
 			SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);

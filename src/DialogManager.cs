@@ -62,6 +62,10 @@ public class DialogManager : SingletonMono<DialogManager>
         viewPrefabFileDictionary[DialogIndex.BuyFighterPack7Dialog] = "BuyFighterPack7Dialog";
         viewPrefabFileDictionary[DialogIndex.BuyFighterPack8Dialog] = "BuyFighterPack8Dialog";
         viewPrefabFileDictionary[DialogIndex.PremiumVersionDialog] = "PremiumVersionDialog";
+        viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD1] = "BuyNewFighterPackD1";
+        viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD2] = "BuyNewFighterPackD2";
+        viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD3] = "BuyNewFighterPackD3";
+        viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD4] = "BuyNewFighterPackD4";
 #endregion
 
 

@@ -106,6 +106,9 @@ public enum DialogIndex
     ShowIAPCharacterDialog,
     PremiumVersionDialog,
     BuyNewFighterPackD1,
+    BuyNewFighterPackD2,
+    BuyNewFighterPackD3,
+    BuyNewFighterPackD4,
     TrialFightDialog,
 }
 

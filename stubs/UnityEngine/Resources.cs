@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources, ScriptableObject and the art asset types (Unity engine).
 // Load reads Resources/<path>.json beside the build: a ScriptableObject (its "class" key names the
-// class) or a prefab (see Prefab.cs). Art (sprites, textures, materials, audio clips, fonts) is a
-// blank placeholder named after its path; no art files exist. Loads are cached, as in Unity.
+// class; a reference field names a resource by its path) or a prefab (see Prefab.cs). Art
+// (sprites, textures, materials, audio clips, fonts) is a blank placeholder named after its path;
+// no art files exist. Loads are cached, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,9 +69,29 @@ namespace UnityEngine
             Type type = FindType((string)json["class"]);
             ScriptableObject so = ScriptableObject.CreateInstance(type);
             json.Remove("class");
-            JsonConvert.PopulateObject(json.ToString(), so);
+            JsonConvert.PopulateObject(json.ToString(), so, new JsonSerializerSettings { Converters = { new ReferenceConverter() } });
             so.name = Path.GetFileName(path);
             return so;
+        }
+
+        /// <summary>A ScriptableObject's reference field (a prefab, an art asset, another
+        /// ScriptableObject) names a resource by its path, as a prefab's does.</summary>
+        class ReferenceConverter : JsonConverter
+        {
+            public override bool CanConvert(Type objectType) { return typeof(Object).IsAssignableFrom(objectType); }
+
+            public override bool CanWrite => false;
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.Null) return null;
+                string name = (string)reader.Value;
+                Object loaded = Load(name, objectType);
+                if (loaded == null) throw new ArgumentException("Reference '" + name + "' found no " + objectType.Name);
+                return loaded;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
         }
 
         /// <summary>Finds a game or plug-in class by its name (or full name).</summary>
