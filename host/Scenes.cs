@@ -35,7 +35,11 @@ public static class Scenes
         Persistent("ConfigDataManager", typeof(ConfigDataManager));
         Persistent("DataManager", typeof(DataManager));
         Persistent("GameManager", typeof(GameManager));
-        Persistent("AudioManager", typeof(AudioManager));
+        AudioManager audio = Persistent("AudioManager", typeof(AudioManager)).GetComponent<AudioManager>();
+        audio.sounds = System.Array.ConvertAll((MenuSoundIndex[])System.Enum.GetValues(typeof(MenuSoundIndex)),
+            i => new MenuSound { soundIndex = i, clip = Resources.Load<AudioClip>("Sound/" + i) });
+        audio.musics = System.Array.ConvertAll((MusicIndex[])System.Enum.GetValues(typeof(MusicIndex)),
+            i => new Music { musicIndex = i, clip = Resources.Load<AudioClip>("Music/" + i) });
         Persistent("AdsManager", typeof(AdsManager));
         Persistent("TrackingManager", typeof(TrackingManager));
         Persistent("ShopManager", typeof(ShopManager));
