@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public Transform root => parent_ == null ? this : parent_.root;
         public int childCount => children.Count;
-        public bool hasChanged { get; set; }
 
         public Vector3 position
         {
@@ -70,18 +69,10 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
-
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -158,12 +149,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parent_) if (t == parent) return true;
-            return false;
-        }
-
         public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
@@ -174,15 +159,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray()) child.SetParent(null);
-        }
-
-        public void LookAt(Vector3 worldPosition) { }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
