@@ -66,6 +66,10 @@ public class DialogManager : SingletonMono<DialogManager>
         viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD2] = "BuyNewFighterPackD2";
         viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD3] = "BuyNewFighterPackD3";
         viewPrefabFileDictionary[DialogIndex.BuyNewFighterPackD4] = "BuyNewFighterPackD4";
+        viewPrefabFileDictionary[DialogIndex.TrialFightDialog] = "BuyFighterPack1Dialog";
+        viewPrefabFileDictionary[DialogIndex.TrialFightDialog2] = "BuyFighterPack2Dialog";
+        viewPrefabFileDictionary[DialogIndex.TrialFightDialog3] = "BuyFighterPack3Dialog";
+        viewPrefabFileDictionary[DialogIndex.TrialFightDialog4] = "BuyFighterPack4Dialog";
 #endregion
 
 

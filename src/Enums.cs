@@ -69,7 +69,7 @@ public enum MusicIndex
 
 /// <summary>
 /// The pack dialogs are consecutive: ShopView opens (DialogIndex)(14 + packIndex) and MenuView
-/// BuyFighterPack1Dialog + index.
+/// BuyFighterPack1Dialog + index; RewardView opens TrialFightDialog + packIndex for packs 1 to 4.
 /// </summary>
 public enum DialogIndex
 {
@@ -110,6 +110,9 @@ public enum DialogIndex
     BuyNewFighterPackD3,
     BuyNewFighterPackD4,
     TrialFightDialog,
+    TrialFightDialog2,
+    TrialFightDialog3,
+    TrialFightDialog4,
 }
 
 public enum CurrencyType

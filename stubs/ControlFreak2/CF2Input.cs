@@ -1,5 +1,5 @@
 // Stand-in for Control Freak 2 (touch controls): CF2Input answers the game's axis and button
-// reads from a state the host sets from the player's input (SetAxis, Press, Hold, Release).
+// reads from a state the host sets from the player's input (SetAxis, Press (a tap), Hold, Release).
 // As in Unity, input that arrives now is seen by the next frame the loop steps: a change made
 // while Time.frameCount is N belongs to frame N + 1. GetButtonDown is true during that one frame
 // only; GetButton is true from then until Release (and during the press frame even when Release
@@ -50,13 +50,11 @@ namespace ControlFreak2
             axes[name] = Mathf.Clamp(value, -1f, 1f);
         }
 
-        /// <summary>Host: the button goes down in the next frame (GetButtonDown true that frame,
-        /// even if it was already held) and stays held until Release.</summary>
+        /// <summary>Host: a tap: the button is down in the next frame only (GetButtonDown and
+        /// GetButton true that frame).</summary>
         public static void Press(string name)
         {
-            ButtonState state = State(name);
-            state.held = true;
-            state.downFrame = Time.frameCount + 1;
+            State(name).downFrame = Time.frameCount + 1;
         }
 
         /// <summary>Host: the button is held until Release; it goes down in the next frame only
