@@ -26,11 +26,6 @@ public class IronSource
         }
     }
 
-    // Record of what was shown, for tests.
-    public int RewardedVideosShown { get; private set; }
-
-    public int InterstitialsShown { get; private set; }
-
     public bool BannerVisible { get; private set; }
 
     public void init(string appKey, params string[] adUnits)
@@ -54,7 +49,6 @@ public class IronSource
 
     public void showRewardedVideo()
     {
-        RewardedVideosShown++;
         Debug.Log("[IronSource] rewarded video shown");
         IronSourceEvents.RaiseRewardedVideoAdOpened();
         IronSourceEvents.RaiseRewardedVideoAdStarted();
@@ -81,7 +75,6 @@ public class IronSource
             return;
         }
         interstitialLoaded = false;
-        InterstitialsShown++;
         Debug.Log("[IronSource] interstitial shown");
         IronSourceEvents.RaiseInterstitialAdOpened();
         IronSourceEvents.RaiseInterstitialAdShowSucceeded();
