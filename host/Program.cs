@@ -117,11 +117,12 @@ public static class Commands
     }
 
     /// <summary>Presses the last active button named NAME (the one beside the label LABEL, when
-    /// given), as a touch on it would.</summary>
+    /// given, or the picture LABEL), as a touch on it would.</summary>
     public static void Click(string name, string label)
     {
         Button button = Object.FindObjectsOfType<Button>().LastOrDefault(b => b.name == name
-            && (label == null || b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == label)));
+            && (label == null || b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == label)
+                || b.transform.parent.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == label)));
         if (button == null) throw new ArgumentException("no active button " + name);
         button.onClick.Invoke();
     }
@@ -140,7 +141,7 @@ public static class Commands
         {
             foreach (Hub hub in new[] { gui.p1Hub, gui.p2Hub })
             {
-                sb.AppendLine("  " + hub.name + ": HP " + hub.IMG_HP.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " KI " + hub.TXT_KI.text);
+                sb.AppendLine("  " + hub.name + ": HP " + hub.IMG_HP.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + " KI " + hub.TXT_KI.text + " " + hub.IMG_AVATAR.sprite?.name);
             }
         }
         foreach (BaseDialog dialog in Object.FindObjectsOfType<BaseDialog>())

@@ -64,6 +64,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
+            if (c is MonoBehaviour) Prefab.FillEmpties(c);
             if (!building && activeInHierarchy && c is Behaviour b) EngineLoop.Awaken(b);
             return c;
         }

@@ -126,6 +126,16 @@ namespace UnityEngine
         /// type, as the inspector wiring that is not here would.</summary>
         public static void FillBlanks(GameObject root) { FillBlanks(root, 0); }
 
+        /// <summary>What a component added at run time holds, as Unity's serializer leaves it: its
+        /// unset serialized fields other than references get empties.</summary>
+        internal static void FillEmpties(Component c)
+        {
+            foreach (FieldInfo f in FieldSerializer.Fields(c.GetType()))
+            {
+                if (!typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Empty(f.FieldType, 0));
+            }
+        }
+
         static void FillBlanks(GameObject go, int depth)
         {
             foreach (Component c in go.components.ToArray())
@@ -133,12 +143,7 @@ namespace UnityEngine
                 if (!(c is MonoBehaviour)) continue;
                 foreach (FieldInfo f in FieldSerializer.Fields(c.GetType()))
                 {
-                    if (!typeof(Object).IsAssignableFrom(f.FieldType))
-                    {
-                        if (f.GetValue(c) == null) f.SetValue(c, Empty(f.FieldType, 0));
-                        continue;
-                    }
-                    if (f.IsDefined(typeof(HideInInspector))) continue;
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(HideInInspector))) continue;
                     if (f.GetValue(c) is Object existing && existing != null) continue;
                     Object blank = Blank(go, f.Name, f.FieldType, depth);
                     if (blank != null) f.SetValue(c, blank);
