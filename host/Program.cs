@@ -136,6 +136,10 @@ public static class Commands
         View view = Object.FindObjectsOfType<View>().LastOrDefault();
         sb.AppendLine("view: " + (view != null ? view.GetType().Name : "none"));
         if (view != null) Labels(sb, view.gameObject);
+        foreach (TournamentFighterUI slot in Object.FindObjectsOfType<TournamentFighterUI>())
+        {
+            sb.AppendLine("  " + slot.name + ": " + slot.FighterIcon.sprite?.name + (slot.LoseImage.gameObject.activeSelf ? " (out)" : ""));
+        }
         InGameGUI gui = Object.FindObjectOfType<InGameGUI>();
         if (gui != null)
         {

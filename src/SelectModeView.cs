@@ -102,7 +102,7 @@ public class SelectModeView : View
         bool isFightUnlock = DataManager.I.IsUnlockCharacter(TournamentMainView.sFighterRewardName);
         LBL_REWARD_DIAMOND.transform.parent.gameObject.SetActive(false);
         FIGHTER_REWARD.SetActive(false);
-        // The fighter reward replaces the numeric rewards only on a HELL tournament while
+        // The fighter reward replaces the numeric rewards only on an EXPERT tournament while
         // sTournamentMainView.sFighterRewardName's fighter is still locked.
         if (curMode == GameMode.TOURNAMENT && !isFightUnlock && curDifficult == GameDifficult.EXPERT)
         {
@@ -142,7 +142,7 @@ public class SelectModeView : View
     }
 
     /// <summary>
-    /// Cycles EASY, MEDIUM, HARD, HELL and back to EASY; any other value also goes to EASY. Each
+    /// Cycles EASY, MEDIUM, HARD, EXPERT and back to EASY; any other value also goes to EASY. Each
     /// press is saved at once.
     /// </summary>
     public void OnDifficultChange()

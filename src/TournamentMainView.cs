@@ -26,8 +26,8 @@ public class TournamentMainView : View
 
     public override bool PreWalkIn()
     {
-        // The fighter reward shows only on HELL difficulty while that fighter is still locked;
-        // once unlocked, HELL falls back to the diamond reward.
+        // The fighter reward shows only on EXPERT difficulty while that fighter is still locked;
+        // once unlocked, EXPERT falls back to the diamond reward.
         if (!SingletonMono<DataManager>.I.IsUnlockCharacter(sFighterRewardName) && SingletonMono<GameManager>.I.gameDifficult == GameDifficult.EXPERT)
         {
             FighterReward.SetActive(true);
@@ -37,7 +37,7 @@ public class TournamentMainView : View
         else
         {
             FighterReward.SetActive(false);
-            // Difficulties above ARCADE pay diamonds and ARCADE or below pays coins, so exactly
+            // Difficulties above MEDIUM pay diamonds and MEDIUM or below pays coins, so exactly
             // one of these two labels is active.
             DiamondReward.SetActive(SingletonMono<GameManager>.I.gameDifficult > GameDifficult.MEDIUM);
             CoinReward.SetActive(SingletonMono<GameManager>.I.gameDifficult <= GameDifficult.MEDIUM);

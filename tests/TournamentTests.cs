@@ -50,7 +50,7 @@ public class TournamentTests : GameTest
     /// <summary>Touches the fighter's tile in the fighter choice, then FIGHT.</summary>
     static void Join(string fighter)
     {
-        Object.FindObjectsOfType<CharacterItem>().First(i => i.IMG_AVATAR.sprite.name == Icon(fighter)).BTN_CHOOSE.onClick.Invoke();
+        Do("click BTN_CHOOSE " + Icon(fighter));
         Do("tap ArcadeView.OnFight", 2f);
         Assert.Equal(ViewIndex.TournamentMainView, CurrentView);
     }
