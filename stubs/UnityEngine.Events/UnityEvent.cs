@@ -17,11 +17,6 @@ namespace UnityEngine.Events
         }
 
         /// <summary>Removes every listener added with this same target and method.</summary>
-        public void RemoveListener(UnityAction call)
-        {
-            calls.RemoveAll(c => c.Equals(call));
-        }
-
         public void RemoveAllListeners()
         {
             calls.Clear();

@@ -20,7 +20,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return gameObject_.tag == tag; }
         public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return gameObject_.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
         public Component GetComponentInChildren(Type type) { return gameObject_.GetComponentInChildren(type); }
@@ -28,7 +27,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return gameObject_.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject_.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObject_.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName) { gameObject_.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject_.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject_.SendMessage(methodName, value, options); }
@@ -82,9 +80,7 @@ namespace UnityEngine
         internal bool started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
 
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -141,7 +137,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
 
         public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 

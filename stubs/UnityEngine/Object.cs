@@ -16,9 +16,7 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get { return name_; } set { name_ = value; } }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return instanceId; }
@@ -136,5 +134,4 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 }

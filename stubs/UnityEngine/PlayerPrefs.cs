@@ -57,19 +57,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JToken v) && v.Type == JTokenType.String ? v.Value<string>() : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         public static void Save()
         {
@@ -84,6 +71,5 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None); }
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
         public static object FromJson(string json, System.Type type) { return JsonConvert.DeserializeObject(json, type); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite); }
     }
 }

@@ -51,19 +51,6 @@ namespace UnityEngine
             return systemTypeInstance.IsInstanceOfType(loaded) ? loaded : null;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> list = new List<T>();
-            string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return list.ToArray();
-            foreach (string file in Directory.GetFiles(dir, "*.json"))
-            {
-                T item = Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(file)).Replace('\\', '/'));
-                if (item != null) list.Add(item);
-            }
-            return list.ToArray();
-        }
-
         static Object LoadScriptable(JObject json, string path)
         {
             Type type = FindType((string)json["class"]);
@@ -165,12 +152,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get { return m_Offset; } set { m_Offset = value; } }
         public void SetTextureOffset(string name, Vector2 value) { if (name == "_MainTex") mainTextureOffset = value; }
         public void SetFloat(string property, float value) { }
-        public void SetColor(string property, Color value) { }
-    }
-
-    public class Shader : Asset
-    {
-        public static Shader Find(string name) { return Resources.Load<Shader>(name); }
     }
 
     public class Font : Asset { }

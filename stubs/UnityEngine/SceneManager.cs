@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded => true;
-        public bool IsValid() { return buildIndex >= 0; }
     }
 
     public static class SceneManager
@@ -24,7 +22,6 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene { buildIndex = -1, name = "" };
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings => builders.Count;
 
         /// <summary>Stand-in addition: the host tells how the scene with this index is built.</summary>
         public static void RegisterScene(int buildIndex, string name, Action build)
@@ -65,7 +62,6 @@ namespace UnityEngine.SceneManagement
             }
             active = new Scene { buildIndex = index, name = builders[index].name };
             builders[index].build();
-            Time.LevelLoaded();
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 

@@ -11,14 +11,9 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float smoothDeltaTime => deltaTime;
-        static float levelLoadTime;
 
         internal static int FrameRate => Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
 
@@ -31,17 +26,15 @@ namespace UnityEngine
             frameCount++;
         }
 
-        internal static void LevelLoaded() { levelLoadTime = time; }
 
         internal static void ResetClock()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = levelLoadTime = 0f;
+            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -54,16 +47,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static string version => "1.0";
-        public static string identifier => "com.game.fighter";
-        public static string productName => "Fighter";
-        public static string dataPath => AppContext.BaseDirectory;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static bool runInBackground { get; set; }
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static string persistentDataPath
@@ -102,29 +85,18 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage { English = 10 }
 
     public static class Debug
     {
-        public static bool isDebugBuild => false;
 
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
         public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 
         static void Write(LogType type, object message)
         {

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
 
         public Transform root => parent_ == null ? this : parent_.root;
-        public int childCount => children.Count;
 
         public Vector3 position
         {
@@ -149,7 +148,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public int GetSiblingIndex() { return parent_ == null ? 0 : parent_.children.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {
@@ -172,21 +170,10 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
         internal void CopyRect(RectTransform s)
         {
             sizeDelta = s.sizeDelta;
-            anchorMin = s.anchorMin;
-            anchorMax = s.anchorMax;
-            pivot = s.pivot;
-            offsetMin = s.offsetMin;
-            offsetMax = s.offsetMax;
         }
     }
 }
