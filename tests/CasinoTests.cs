@@ -9,8 +9,7 @@ public class CasinoTests : GameTest
 
     static void BootToCasino()
     {
-        PlayerPrefs.SetString("game_data", "{\"ShowControlTutorial\":true}");
-        Boot();
+        BootToMenu();
         Commands.Run("tap MenuView.OnCasino");
         EngineLoop.Run(1f);
     }

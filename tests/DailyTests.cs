@@ -15,7 +15,7 @@ public class DailyTests : GameTest
     /// <summary>Starts at the main menu with this daily reward save (-1: none yet).</summary>
     static void BootMenu(int lastClaimDay, int claimedDay)
     {
-        PlayerPrefs.SetString("game_data", "{\"ShowControlTutorial\":true}");
+        SeenTutorial();
         PlayerPrefs.SetString("dailyreward", $"{{\"LastClaimDay\":{lastClaimDay},\"ClaimedDay\":{claimedDay}}}");
         EngineLoop.Reset();
         Boot();

@@ -7,27 +7,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class FightTests : GameTest, IDisposable
+public class FightTests : GameTest
 {
     PlayerControl player;
     NpcControl npc;
-    readonly List<string> errors = new List<string>();
 
-    public FightTests()
-    {
-        Application.logMessageReceived += Log;
-    }
-
-    void Log(string message, string stackTrace, LogType type)
-    {
-        if (type == LogType.Error || type == LogType.Exception) errors.Add(message);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Application.logMessageReceived -= Log;
-        Dispose();
-    }
 
     void FindFighters()
     {
@@ -38,9 +22,7 @@ public class FightTests : GameTest, IDisposable
     /// <summary>Boots a save that has seen the tutorial, then enters the battle as the fight views do.</summary>
     void StartMatch(GameMode mode, int fighter, int opponent)
     {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
-        Boot();
+        BootToMenu();
         GameManager game = SingletonMono<GameManager>.I;
         game.gameMode = mode;
         game.player = fighter;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -12,11 +13,33 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The errors and exceptions the game logged during the test.</summary>
+    protected readonly List<string> errors = new List<string>();
+
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         EngineLoop.Reset();
         UnityEngine.Random.InitState(7);
+        Application.logMessageReceived += Log;
+    }
+
+    void Log(string message, string stackTrace, LogType type)
+    {
+        if (type == LogType.Error || type == LogType.Exception) errors.Add(message);
+    }
+
+    /// <summary>A save whose control tutorial was seen, so the game starts at the main menu.</summary>
+    protected static void SeenTutorial()
+    {
+        PlayerPrefs.SetString("game_data", "{\"ShowControlTutorial\":true}");
+    }
+
+    /// <summary>Boots a save that has seen the tutorial: the main menu.</summary>
+    protected static void BootToMenu()
+    {
+        SeenTutorial();
+        Boot();
     }
 
     /// <summary>Loads the config tables through the game's ConfigDataManager.</summary>
@@ -37,6 +60,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Application.logMessageReceived -= Log;
         EngineLoop.Reset();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);

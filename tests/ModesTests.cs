@@ -7,38 +7,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class ModesTests : GameTest, IDisposable
+public class ModesTests : GameTest
 {
     PlayerControl player;
     NpcControl npc;
-    readonly List<string> errors = new List<string>();
 
-    public ModesTests()
-    {
-        Application.logMessageReceived += Log;
-    }
-
-    void Log(string message, string stackTrace, LogType type)
-    {
-        if (type == LogType.Error || type == LogType.Exception) errors.Add(message);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Application.logMessageReceived -= Log;
-        Dispose();
-    }
 
     static GameManager Game => SingletonMono<GameManager>.I;
     static GameSaveData Save => SingletonMono<DataManager>.I.saveData;
-
-    /// <summary>Boots a save that has seen the tutorial, so it starts at the main menu.</summary>
-    void Menu()
-    {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
-        Boot();
-    }
 
     /// <summary>From the main menu to the fighter choice of a mode.</summary>
     static void ChooseMode(GameMode mode)
@@ -60,7 +36,7 @@ public class ModesTests : GameTest, IDisposable
     /// <summary>Starts a match in the battle scene straight away, as the prepare view does.</summary>
     void Fight(GameMode mode)
     {
-        Menu();
+        BootToMenu();
         Game.gameMode = mode;
         Game.player = 5;
         Game.npc = 0;
@@ -120,7 +96,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void ArcadeDrawsAnOpponentAndAWinPaysTheDifficultysRewardOnceAndCountsTheMission()
     {
-        Menu();
+        BootToMenu();
         Do("tap MenuView.OnStartGame", 2f);
         Do("tap SelectModeView.OnSelectMode 0");
         Do("tap SelectModeView.OnDifficultChange");
@@ -160,7 +136,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void SurvivalBringsANewOpponentAfterEachKoUntilFourAreBeaten()
     {
-        Menu();
+        BootToMenu();
         ChooseMode(GameMode.SURVIVAL);
         Assert.Equal("ArcadeView", View);
         Do("tap ArcadeView.OnFight");
@@ -189,7 +165,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void VersusFightsThePickedFightersOnThePickedStage()
     {
-        Menu();
+        BootToMenu();
         ChooseMode(GameMode.VERSUS);
         Assert.Equal("VersusView", View);
         Pick(2);
@@ -215,7 +191,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void TrainingSpendsNoBoosterAndRefillsThePlayerAtAFifth()
     {
-        Menu();
+        BootToMenu();
         Save.boostPower = 2;
         Do("tap MenuView.OnStartGame", 2f);
         Do("tap SelectModeView.OnSelectMode 3");
@@ -241,7 +217,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void BoostersInStockAreSpentAndAVideoAddsThreeOfOneWithNone()
     {
-        Menu();
+        BootToMenu();
         Save.boostPower = 1;
         Save.boostHp = 1;
         ChooseMode(GameMode.STORY);
@@ -289,7 +265,7 @@ public class ModesTests : GameTest, IDisposable
     [Fact]
     public void ALockedFighterIsPlayedOnceOnTrialThenOffersItsPackOrTheShop()
     {
-        Menu();
+        BootToMenu();
         ChooseMode(GameMode.STORY);
         Pick(21);
         Assert.DoesNotContain("dialog:", Commands.Show());

@@ -9,13 +9,6 @@ public class SettingsTests : GameTest, IDisposable
 {
     GiftCodeServer server;
 
-    void BootToMenu()
-    {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
-        Boot();
-    }
-
     static void Tap(string handler, float wait = 0f)
     {
         Commands.Run("tap " + handler);
@@ -210,8 +203,7 @@ public class SettingsTests : GameTest, IDisposable
     [Fact]
     public void TheExitDialogQuitsTheGameAndTheHostEnds()
     {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
+        SeenTutorial();
         TextReader input = Console.In;
         TextWriter output = Console.Out;
         StringWriter printed = new StringWriter();

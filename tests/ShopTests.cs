@@ -10,12 +10,6 @@ public class ShopTests : GameTest
     static DataManager Data => SingletonMono<DataManager>.I;
     static GameDataManager.SaveData Bought => (GameDataManager.SaveData)Singleton<GameDataManager>.I.GetData();
 
-    static void BootToMenu()
-    {
-        PlayerPrefs.SetString("game_data", "{\"ShowControlTutorial\":true}");
-        Boot();
-    }
-
     static void Tap(string handler)
     {
         Commands.Run("tap " + handler);

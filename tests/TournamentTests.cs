@@ -15,13 +15,6 @@ public class TournamentTests : GameTest
     static float Hp => SingletonMono<InGameGUI>.I.p1Hub.IMG_HP.fillAmount;
     static TournamentMainView Bracket => Object.FindObjectOfType<TournamentMainView>();
 
-    void BootToMenu()
-    {
-        Directory.CreateDirectory(dataDir);
-        File.WriteAllText(Path.Combine(dataDir, "PlayerPrefs.json"), "{\"game_data\": \"{\\\"ShowControlTutorial\\\":true}\"}");
-        Boot();
-    }
-
     static void Do(string command, float seconds = 0f)
     {
         Commands.Run(command);
