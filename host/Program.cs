@@ -43,14 +43,15 @@ public static class Commands
     {
         string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string arg = parts.Length > 1 ? string.Join(" ", parts.Skip(1)) : null;
+        string second = parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null;
         switch (parts[0])
         {
             case "tap":
-                Tap(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+                Tap(parts[1], second);
                 EngineLoop.Step();
                 return "";
             case "click":
-                Click(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+                Click(parts[1], second);
                 EngineLoop.Step();
                 return "";
             case "press":
@@ -128,7 +129,7 @@ public static class Commands
     }
 
     /// <summary>The current view, the open dialogs and the text of their active labels; in battle
-    /// also both hubs' HP fill and KI.</summary>
+    /// also both hubs' HP fill, KI and avatar; on the tournament bracket each slot's fighter.</summary>
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();

@@ -19,8 +19,6 @@ namespace PathologicalGames
         List<Transform> spawned = new List<Transform>();
         List<Transform> despawned = new List<Transform>();
 
-        public PrefabPool() { }
-
         public PrefabPool(Transform prefab)
         {
             this.prefab = prefab;

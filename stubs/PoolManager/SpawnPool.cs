@@ -3,9 +3,8 @@
 // - Name: in Awake the pool registers in PoolManager.Pools under `poolName`; when that is empty,
 //   under its object's name with a trailing "Pool" dropped ("InGameEffectPool" -> "InGameEffect").
 //   It leaves the registry in OnDestroy.
-// - Prefabs: the serialized `prefabList` (PrefabPool entries, each with a `prefab` Transform) is
-//   made into prefab pools in Awake; CreatePrefabPool adds more. Spawn(Transform) of a prefab that
-//   has no prefab pool yet makes one for it.
+// - Prefabs: CreatePrefabPool adds a prefab pool; Spawn(Transform) of a prefab that has no prefab
+//   pool yet makes one for it.
 // - Spawn(string name): the prefab pool whose prefab has that name; else the prefab
 //   Resources.Load<GameObject>(resourcesFolder + "/" + name) (just `name` when resourcesFolder is
 //   empty); else an error is logged and null is answered.
@@ -26,7 +25,6 @@ namespace PathologicalGames
     {
         public string poolName = "";
         public string resourcesFolder = "";
-        public List<PrefabPool> prefabList = new List<PrefabPool>();
 
         /// <summary>The prefab pools by prefab name (the first prefab of a name keeps it).</summary>
         public Dictionary<string, PrefabPool> prefabPools { get; } = new Dictionary<string, PrefabPool>();
@@ -44,10 +42,6 @@ namespace PathologicalGames
             }
             PoolManager.Pools.Add(this);
             registered = true;
-            foreach (PrefabPool entry in prefabList)
-            {
-                if (entry != null && entry.prefab != null) CreatePrefabPool(entry);
-            }
         }
 
         void OnDestroy()

@@ -39,7 +39,7 @@ namespace Spine
             if (animation == null) throw new ArgumentException("Animation not found: " + animationName, "animationName");
             if (trackIndex < 0) throw new ArgumentOutOfRangeException("trackIndex", "trackIndex must be >= 0.");
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+            TrackEntry entry = new TrackEntry(animation, loop);
             tracks[trackIndex] = entry;
             Start?.Invoke(entry);
             return entry;

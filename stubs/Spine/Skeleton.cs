@@ -7,13 +7,6 @@ namespace Spine
 {
     public class Skeleton
     {
-        internal Skeleton(SkeletonData data)
-        {
-            Data = data;
-        }
-
-        internal SkeletonData Data { get; }
-
         /// <summary>The name of the skin last set, or null before any.</summary>
         internal string SkinName { get; private set; }
 

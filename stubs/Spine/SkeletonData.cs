@@ -1,5 +1,5 @@
 // Stand-in for Spine.SkeletonData (Spine runtime): the animations a skeleton can play, each with its
-// duration and events, and its skin names, built from a SkeletonDataAsset's placeholder data.
+// duration and events, built from a SkeletonDataAsset's placeholder data.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace Spine
     {
         readonly Dictionary<string, Animation> animations = new Dictionary<string, Animation>();
         readonly Dictionary<string, EventData> events = new Dictionary<string, EventData>();
-        readonly List<string> skins = new List<string>();
 
         internal SkeletonData(string name)
         {
@@ -17,13 +16,6 @@ namespace Spine
         }
 
         internal string Name { get; }
-
-        internal IList<string> Skins => skins;
-
-        internal void AddSkin(string skinName)
-        {
-            if (!skins.Contains(skinName)) skins.Add(skinName);
-        }
 
         internal void AddAnimation(Animation animation)
         {

@@ -4,14 +4,11 @@ namespace Spine
 {
     public class TrackEntry
     {
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
         }
-
-        internal int TrackIndex { get; }
 
         internal Animation Animation { get; }
 

@@ -36,17 +36,7 @@ namespace UnityEngine
         public bool loop
         {
             get { return m_Loop; }
-            set
-            {
-                // A loop switched off while playing still finishes the pass it is in.
-                if (m_Loop && !value && playing && m_Clip != null && m_Clip.length > 0f)
-                {
-                    float position = Position() % m_Clip.length;
-                    if (paused) pausedPosition = position;
-                    else startTime = Time.time - position;
-                }
-                m_Loop = value;
-            }
+            set { m_Loop = value; }
         }
 
         public bool isPlaying
@@ -90,7 +80,7 @@ namespace UnityEngine
         public void Pause()
         {
             if (!isPlaying) return;
-            pausedPosition = Position();
+            pausedPosition = Time.time - startTime;
             paused = true;
         }
 
@@ -100,7 +90,5 @@ namespace UnityEngine
             paused = false;
             startTime = Time.time - pausedPosition;
         }
-
-        float Position() { return paused ? pausedPosition : Time.time - startTime; }
     }
 }

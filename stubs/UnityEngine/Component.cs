@@ -41,11 +41,10 @@ namespace UnityEngine
                 gameObject_.DestroyNow();
                 return;
             }
-            if (this is Behaviour b && b.enabled && gameObject_.activeInHierarchy && b is MonoBehaviour m && m.awoken) EngineLoop.Disable(m);
             if (this is MonoBehaviour mb && mb.awoken)
             {
-                Messages.Call(mb, "OnDestroy");
-                EngineLoop.Forget(mb);
+                if (mb.enabled && gameObject_.activeInHierarchy) EngineLoop.Disable(mb);
+                EngineLoop.Destroyed(mb);
             }
             destroyed = true;
             gameObject_.components.Remove(this);

@@ -18,6 +18,7 @@ namespace UnityEngine
         int yieldFrame;
         float resumeTime;
         bool advancing;
+        bool endOfFrameYield;
         public bool done { get; private set; }
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -41,8 +42,6 @@ namespace UnityEngine
         {
             return !done && !advancing && waitFor is WaitForEndOfFrame && !(endOfFrameYield && yieldFrame == Time.frameCount);
         }
-
-        bool endOfFrameYield;
 
         internal bool ReadyInFrame()
         {

@@ -142,8 +142,10 @@ namespace UnityEngine
 
         internal static void Disable(MonoBehaviour mb) { Messages.Call(mb, "OnDisable"); }
 
-        internal static void Forget(MonoBehaviour mb)
+        /// <summary>OnDestroy, then the behaviour leaves the loop.</summary>
+        internal static void Destroyed(MonoBehaviour mb)
         {
+            Messages.Call(mb, "OnDestroy");
             behaviours.Remove(mb);
             mb.StopAllCoroutines();
             CancelInvoke(mb, null);

@@ -30,7 +30,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components) : this(name, true)
         {
             foreach (Type t in components) AddComponent(t);
-            Activate(null);
+            Activate();
         }
 
         internal GameObject(string name, bool building)
@@ -73,7 +73,7 @@ namespace UnityEngine
 
         /// <summary>Ends the building of a tree made by a prefab or a clone: Awake and OnEnable run
         /// for what is active, as when Unity instantiates it.</summary>
-        internal void Activate(Transform root)
+        internal void Activate()
         {
             SetBuilding(false);
             if (activeInHierarchy) EngineLoop.ActivateTree(this);
@@ -92,9 +92,14 @@ namespace UnityEngine
             for (int i = 0; i < components.Count; i++)
             {
                 Component source = components[i];
-                Component copy = i == 0 ? clone.AddComponent(source.GetType()) : (Component)Activator.CreateInstance(source.GetType(), true);
-                if (i > 0)
+                Component copy;
+                if (i == 0)
                 {
+                    copy = clone.AddComponent(source.GetType());
+                }
+                else
+                {
+                    copy = (Component)Activator.CreateInstance(source.GetType(), true);
                     copy.Attach(clone);
                     clone.components.Add(copy);
                 }
@@ -132,12 +137,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -155,14 +154,7 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type)
         {
-            if (!activeInHierarchy) return null;
-            Component c = GetComponent(type);
-            if (c != null) return c;
-            foreach (Transform child in transform.children)
-            {
-                c = child.gameObject.GetComponentInChildren(type);
-                if (c != null) return c;
-            }
+            foreach (Component c in GetComponentsInChildren<Component>()) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
 
@@ -227,18 +219,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject go in all.ToArray())
-                {
-                    if (go.transform.parent != null || go.name != parts[0] || !go.activeInHierarchy) continue;
-                    Transform t = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-                    if (parts.Length == 1) return go;
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
             foreach (GameObject go in all) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
@@ -249,7 +229,6 @@ namespace UnityEngine
             return null;
         }
 
-
         internal override void DestroyNow()
         {
             if (destroyed) return;
@@ -257,11 +236,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.awoken)
-                {
-                    Messages.Call(mb, "OnDestroy");
-                    EngineLoop.Forget(mb);
-                }
+                if (c is MonoBehaviour mb && mb.awoken) EngineLoop.Destroyed(mb);
                 c.destroyed = true;
             }
             if (transform.parent != null) transform.parent.children.Remove(transform);

@@ -129,7 +129,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component c && !(c is Transform)) FieldSerializer.CopyFields(c, pair.Value, map);
             }
-            clone.Activate(null);
+            clone.Activate();
             return map[original];
         }
     }

@@ -19,19 +19,14 @@ namespace UnityEngine
     {
         const int BlankDepth = 3;
 
-        internal static GameObject Build(JObject json, string path)
+        internal static GameObject Build(JObject json)
         {
             List<(Component, JObject)> pending = new List<(Component, JObject)>();
             GameObject root = BuildNode(json, null, pending);
             foreach (var (component, fields) in pending) SetFields(component, fields, root);
             FillBlanks(root, 0);
-            foreach (GameObject go in root.GetComponentsInChildren<Transform>(true).ToGameObjects()) GameObject.all.Remove(go);
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) GameObject.all.Remove(t.gameObject);
             return root;
-        }
-
-        static IEnumerable<GameObject> ToGameObjects(this Transform[] transforms)
-        {
-            foreach (Transform t in transforms) yield return t.gameObject;
         }
 
         static GameObject BuildNode(JObject json, Transform parent, List<(Component, JObject)> pending)
@@ -118,24 +113,22 @@ namespace UnityEngine
             if (parent != null) go.transform.SetParentRaw(parent);
             foreach (Type t in components) go.AddComponent(t);
             FillBlanks(go, 0);
-            go.Activate(null);
+            go.Activate();
             return go;
+        }
+
+        /// <summary>What a component added at run time holds, as Unity's serializer leaves it: its
+        /// unset serialized fields other than references get empties.</summary>
+        internal static void FillEmpties(object target, int depth = 0)
+        {
+            foreach (FieldInfo f in FieldSerializer.Fields(target.GetType()))
+            {
+                if (!typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(target) == null) f.SetValue(target, Empty(f.FieldType, depth));
+            }
         }
 
         /// <summary>Gives every unset serialized reference field in the tree a blank object of its
         /// type, as the inspector wiring that is not here would.</summary>
-        public static void FillBlanks(GameObject root) { FillBlanks(root, 0); }
-
-        /// <summary>What a component added at run time holds, as Unity's serializer leaves it: its
-        /// unset serialized fields other than references get empties.</summary>
-        internal static void FillEmpties(Component c)
-        {
-            foreach (FieldInfo f in FieldSerializer.Fields(c.GetType()))
-            {
-                if (!typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Empty(f.FieldType, 0));
-            }
-        }
-
         static void FillBlanks(GameObject go, int depth)
         {
             foreach (Component c in go.components.ToArray())
@@ -161,10 +154,7 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (type.IsValueType || depth >= BlankDepth || type.GetConstructor(Type.EmptyTypes) == null) return null;
             object value = Activator.CreateInstance(type);
-            foreach (FieldInfo f in FieldSerializer.Fields(type))
-            {
-                if (!typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(value) == null) f.SetValue(value, Empty(f.FieldType, depth + 1));
-            }
+            FillEmpties(value, depth + 1);
             return value;
         }
 
@@ -180,7 +170,7 @@ namespace UnityEngine
             GameObject child = new GameObject(fieldName, owner.IsBuilding);
             if (owner.transform is RectTransform) child.AddComponent<RectTransform>();
             child.transform.SetParentRaw(owner.transform);
-            Object result = type == typeof(GameObject) ? child : typeof(Transform).IsAssignableFrom(type) ? child.AddComponent(type) : child.AddComponent(type);
+            Object result = type == typeof(GameObject) ? child : child.AddComponent(type);
             if (typeof(MonoBehaviour).IsAssignableFrom(type)) FillBlanks(child, depth + 1);
             return result;
         }

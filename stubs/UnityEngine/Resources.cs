@@ -44,7 +44,7 @@ namespace UnityEngine
                 string file = Path.Combine(Root, path + ".json");
                 if (!File.Exists(file)) return null;
                 JObject json = JObject.Parse(File.ReadAllText(file));
-                loaded = json["class"] != null ? LoadScriptable(json, path) : Prefab.Build(json, path);
+                loaded = json["class"] != null ? LoadScriptable(json, path) : Prefab.Build(json);
                 cache[path] = loaded;
             }
             if (loaded is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance);

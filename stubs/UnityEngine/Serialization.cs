@@ -42,10 +42,10 @@ namespace UnityEngine
 
         public static void CopyFields(object source, object dest, Dictionary<Object, Object> map)
         {
-            foreach (FieldInfo f in Fields(source.GetType())) f.SetValue(dest, Copy(f.GetValue(source), f.FieldType, map));
+            foreach (FieldInfo f in Fields(source.GetType())) f.SetValue(dest, Copy(f.GetValue(source), map));
         }
 
-        static object Copy(object value, Type type, Dictionary<Object, Object> map)
+        static object Copy(object value, Dictionary<Object, Object> map)
         {
             if (value == null) return null;
             if (value is Object o) return map != null && map.TryGetValue(o, out Object mapped) ? mapped : o;
@@ -54,27 +54,19 @@ namespace UnityEngine
             if (value is Array array)
             {
                 Array copy = Array.CreateInstance(vt.GetElementType(), array.Length);
-                for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i), vt.GetElementType(), map), i);
+                for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i), map), i);
                 return copy;
             }
-            if (value is IList list && vt.IsGenericType)
+            if (value is IList list)
             {
                 IList copy = (IList)Activator.CreateInstance(vt);
-                foreach (object item in list) copy.Add(Copy(item, vt.GetGenericArguments()[0], map));
+                foreach (object item in list) copy.Add(Copy(item, map));
                 return copy;
             }
-            if (vt.IsValueType && Fields(vt).Length == 0) return value;
+            // A boxed struct is already a copy of the field's value: its fields are copied in place.
             object clone = vt.IsValueType ? value : Activator.CreateInstance(vt, true);
-            if (vt.IsValueType) return CopyStruct(value, map);
             CopyFields(value, clone, map);
             return clone;
-        }
-
-        static object CopyStruct(object value, Dictionary<Object, Object> map)
-        {
-            object boxed = value;
-            foreach (FieldInfo f in Fields(value.GetType())) f.SetValue(boxed, Copy(f.GetValue(value), f.FieldType, map));
-            return boxed;
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Spine.Unity.SkeletonDataAsset (Spine runtime for Unity): the skeleton data asset,
 // a ScriptableObject loaded with Resources from placeholder JSON in place of exported skeleton
 // files: {"class": "SkeletonDataAsset", "animations": [{"name": "Atk_Combo_0", "duration": 0.4,
-// "events": [{"name": "Hit", "time": 0.15}]}, ...], "skins": ["default", ...]}.
+// "events": [{"name": "Hit", "time": 0.15}]}, ...]}. Skins are names a skeleton records.
 // An asset that holds no animations (none set, or the blank that stands for unwired inspector
 // references) stands for the default data at Resources/Spine/Default.json.
 using System;
@@ -16,7 +16,6 @@ namespace Spine.Unity
         public const string DefaultPath = "Spine/Default";
 
         public List<AnimationInfo> animations = new List<AnimationInfo>();
-        public List<string> skins = new List<string>();
 
         [NonSerialized]
         SkeletonData skeletonData;
@@ -55,10 +54,6 @@ namespace Spine.Unity
         {
             if (skeletonData != null) return skeletonData;
             SkeletonData data = new SkeletonData(name);
-            if (skins != null)
-            {
-                foreach (string skin in skins) data.AddSkin(skin);
-            }
             foreach (AnimationInfo info in animations)
             {
                 if (string.IsNullOrEmpty(info.name)) throw new FormatException("Skeleton data " + name + " has an animation without a name.");

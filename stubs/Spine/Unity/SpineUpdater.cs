@@ -56,7 +56,7 @@ namespace Spine.Unity
             SkeletonDataAsset asset = SkeletonDataAsset.Resolve(skeletonDataAsset);
             if (asset == null) return;
             SkeletonData data = asset.GetSkeletonData();
-            skeleton_ = new Skeleton(data);
+            skeleton_ = new Skeleton();
             state_ = new AnimationState(data);
             if (!string.IsNullOrEmpty(StartingAnimation)) state_.SetAnimation(0, StartingAnimation, StartingLoop);
         }
