@@ -51,8 +51,4 @@ public class NPCBlockState : BasicState
             _parent.aiControl.BlockStateThinking();
         }
     }
-
-    public override void ExitState()
-    {
-    }
 }

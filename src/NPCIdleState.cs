@@ -14,10 +14,6 @@ public class NPCIdleState : BasicState
         _parent = fighter;
     }
 
-    public override void LoadData()
-    {
-    }
-
     public override void EnterState()
     {
         _parent.animator.Play(AnimationIndex.eAnimationIndex.IDLE, string.Empty);
@@ -31,9 +27,5 @@ public class NPCIdleState : BasicState
     public override void CheckNextState()
     {
         _parent.aiControl.IdleStateThinking();
-    }
-
-    public override void ExitState()
-    {
     }
 }

@@ -32,18 +32,6 @@ public class FightTests : GameTest
         FindFighters();
     }
 
-    static void Do(string command, float seconds = 0f)
-    {
-        Commands.Run(command);
-        EngineLoop.Run(seconds);
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.Step();
-        Assert.True(done());
-    }
-
     /// <summary>Walks up to the opponent.</summary>
     void Approach()
     {

@@ -58,6 +58,20 @@ public abstract class GameTest : IDisposable
         EngineLoop.Run(seconds);
     }
 
+    /// <summary>A host command, then the frames of the given seconds.</summary>
+    protected static void Do(string command, float seconds = 0f)
+    {
+        Commands.Run(command);
+        EngineLoop.Run(seconds);
+    }
+
+    /// <summary>Runs frames until done holds, for at most the given seconds.</summary>
+    protected static void RunUntil(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.Step();
+        Assert.True(done());
+    }
+
     public void Dispose()
     {
         Application.logMessageReceived -= Log;

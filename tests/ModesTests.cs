@@ -57,18 +57,6 @@ public class ModesTests : GameTest
         return Resources.Load<CharacterInfo>("CharacterInfo/" + ConfigDataManager.configFighter.records[record].GetLevelData()[0]);
     }
 
-    static void Do(string command, float seconds = 0f)
-    {
-        Commands.Run(command);
-        EngineLoop.Run(seconds);
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.Step();
-        Assert.True(done());
-    }
-
     /// <summary>Walks up to a weakened opponent and hits it until it drops.</summary>
     void Ko()
     {

@@ -15,18 +15,12 @@ public class SettingsTests : GameTest, IDisposable
         EngineLoop.Run(wait);
     }
 
-    /// <summary>Gives the AudioManager a click and a main music on sources the test can watch.</summary>
+    /// <summary>The sources the boot scene's AudioManager plays its click and its main music on.</summary>
     static (AudioSource click, AudioSource music) Audio()
     {
-        MenuSound click = new MenuSound { soundIndex = MenuSoundIndex.CLICK, clip = Resources.Load<AudioClip>("click") };
-        Music music = new Music { musicIndex = MusicIndex.MAIN, clip = Resources.Load<AudioClip>("main") };
-        AudioSource clickSource = new GameObject("click").AddComponent<AudioSource>();
-        AudioSource musicSource = new GameObject("music").AddComponent<AudioSource>();
-        click.SetSource(clickSource);
-        music.SetSource(musicSource);
-        SingletonMono<AudioManager>.I.sounds = new[] { click };
-        SingletonMono<AudioManager>.I.musics = new[] { music };
-        return (clickSource, musicSource);
+        Transform manager = SingletonMono<AudioManager>.I.transform;
+        return (manager.Find("sound_" + (int)MenuSoundIndex.CLICK).GetComponent<AudioSource>(),
+            manager.Find("music_" + (int)MusicIndex.MAIN).GetComponent<AudioSource>());
     }
 
     [Fact]

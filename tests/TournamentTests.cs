@@ -15,12 +15,6 @@ public class TournamentTests : GameTest
     static float Hp => SingletonMono<InGameGUI>.I.p1Hub.IMG_HP.fillAmount;
     static TournamentMainView Bracket => Object.FindObjectOfType<TournamentMainView>();
 
-    static void Do(string command, float seconds = 0f)
-    {
-        Commands.Run(command);
-        EngineLoop.Run(seconds);
-    }
-
     /// <summary>Main menu, tournament mode, GO: the fighter choice, or the bracket of a running tournament.</summary>
     static void OpenTournament()
     {
