@@ -18,18 +18,8 @@ namespace UnityEngine
             {
                 if (deviceId == null)
                 {
-                    string source = null;
-                    try
-                    {
-                        if (File.Exists("/etc/machine-id")) source = File.ReadAllText("/etc/machine-id").Trim();
-                    }
-                    catch (IOException)
-                    {
-                    }
-                    catch (UnauthorizedAccessException)
-                    {
-                    }
-                    if (string.IsNullOrEmpty(source)) source = Environment.MachineName;
+                    string source = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
+                    if (source.Length == 0) source = Environment.MachineName;
                     byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(source));
                     deviceId = Convert.ToHexString(hash).ToLowerInvariant();
                 }
