@@ -16,7 +16,7 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        /// <summary>Removes every listener added with this same target and method.</summary>
+        /// <summary>Removes every listener added in code.</summary>
         public void RemoveAllListeners()
         {
             calls.Clear();

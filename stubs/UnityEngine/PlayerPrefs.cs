@@ -63,13 +63,4 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
         }
     }
-
-    /// <summary>Stand-in for UnityEngine.JsonUtility: hands on to Newtonsoft.Json.</summary>
-    public static class JsonUtility
-    {
-        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj); }
-        public static string ToJson(object obj, bool prettyPrint) { return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None); }
-        public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
-        public static object FromJson(string json, System.Type type) { return JsonConvert.DeserializeObject(json, type); }
-    }
 }

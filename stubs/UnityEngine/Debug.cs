@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Debug (Unity engine): the log prints to the console and reaches
+// Application.logMessageReceived.
+using System;
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
+
+        static void Write(LogType type, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            string prefix = type == LogType.Log ? "" : "[" + type + "] ";
+            Console.WriteLine(prefix + text);
+            Application.RaiseLog(text, (message as Exception)?.StackTrace ?? "", type);
+        }
+    }
+}
