@@ -117,11 +117,11 @@ public static class Commands
         }
     }
 
-    /// <summary>Presses the last active button named NAME (the one beside the label LABEL, when
-    /// given, or the picture LABEL), as a touch on it would.</summary>
+    /// <summary>Presses the last active, interactable button named NAME (the one beside the label
+    /// LABEL, when given, or the picture LABEL), as a touch on it would.</summary>
     public static void Click(string name, string label)
     {
-        Button button = Object.FindObjectsOfType<Button>().LastOrDefault(b => b.name == name
+        Button button = Object.FindObjectsOfType<Button>().LastOrDefault(b => b.name == name && b.interactable
             && (label == null || b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.text == label)
                 || b.transform.parent.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == label)));
         if (button == null) throw new ArgumentException("no active button " + name);

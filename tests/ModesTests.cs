@@ -27,10 +27,7 @@ public class ModesTests : GameTest
     /// <summary>Touches the tile of a fighter record in the fighter list.</summary>
     static void Pick(int record)
     {
-        string image = ConfigDataManager.configFighter.records[record].image;
-        UnityEngine.Object.FindObjectsOfType<Button>().Last(b => b.name == "BTN_CHOOSE"
-            && b.transform.parent.GetComponentsInChildren<Image>().Any(i => i.sprite != null && i.sprite.name == image)).onClick.Invoke();
-        EngineLoop.Step();
+        Do("click BTN_CHOOSE " + ConfigDataManager.configFighter.records[record].image);
     }
 
     /// <summary>Starts a match in the battle scene straight away, as the prepare view does.</summary>
@@ -159,6 +156,7 @@ public class ModesTests : GameTest
         Pick(2);
         Do("tap VersusView.OnP1ChooseDone");
         Pick(4);
+        Assert.Equal("no active button BTN_CHOOSE", Assert.Throws<ArgumentException>(() => Pick(2)).Message);
         Do("tap VersusView.OnChangeStage");
         Do("tap VersusView.OnChangeStage");
         Assert.Contains("stageName: MAP_3", Commands.Show());
@@ -173,6 +171,20 @@ public class ModesTests : GameTest
         Assert.StartsWith("MAP_2", UnityEngine.Object.FindObjectOfType<MapInfo>().name);
         Lose();
         Assert.Equal(1, SingletonMono<DataManager>.I.GetDailyMission(MissionName.VERSUSGAMEMODE).number);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void EachMatchOfARunStartsItsFightersFromTheDataAsWritten()
+    {
+        Fight(GameMode.STORY);
+        Assert.Equal(1200, player.HP);
+        PlayerControl first = player;
+        SingletonMono<GlobalGUI>.I.loadBattle.EnterBattle(() => { });
+        RunUntil(() => first == null, 5f);
+        Started();
+        Assert.Equal(1200, player.HP);
+        Assert.Equal(1000, npc.HP);
         Assert.Empty(errors);
     }
 

@@ -2,7 +2,7 @@
 // Load reads Resources/<path>.json beside the build: a ScriptableObject (its "class" key names the
 // class; a reference field names a resource by its path) or a prefab (see Prefab.cs). Art
 // (sprites, textures, materials, audio clips, fonts) is a blank placeholder named after its path;
-// no art files exist. Loads are cached, as in Unity.
+// no art files exist. Loads are cached until a scene load, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;

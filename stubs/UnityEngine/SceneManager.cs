@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.SceneManagement (Unity engine). Scenes are built by code: the host
-// registers a builder for each scene index. A load destroys what is not DontDestroyOnLoad, runs
-// the builder and raises sceneLoaded; LoadScene happens at the start of the next frame, and
-// LoadSceneAsync a few frames after it is asked for.
+// registers a builder for each scene index. A load destroys what is not DontDestroyOnLoad, drops
+// the loaded assets (a later Resources.Load reads them afresh), runs the builder and raises
+// sceneLoaded; LoadScene happens at the start of the next frame, and LoadSceneAsync a few frames
+// after it is asked for.
 using System;
 using System.Collections.Generic;
 
@@ -60,6 +61,7 @@ namespace UnityEngine.SceneManagement
             {
                 if (go.transform.parent == null && !go.dontDestroyOnLoad) go.DestroyNow();
             }
+            Resources.ClearCache();
             active = new Scene { buildIndex = index, name = builders[index].name };
             builders[index].build();
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
