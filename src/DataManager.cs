@@ -53,21 +53,15 @@ public class DataManager : global::SingletonMono<DataManager>
 	public int diamond => saveData.diamond;
 
 	/// <summary>
-	/// True unless some pack in ShopManager.AGamePack has a purchase count above zero. A null
-	/// purchase map also counts as true.
+	/// True unless some pack in ShopManager.AGamePack was bought.
 	/// </summary>
 	public bool hasFirstPurchaseBonus
 	{
 		get
 		{
-			Dictionary<string, int> iapPurchased = saveData.iapPurchased;
-			if (iapPurchased == null)
-			{
-				return true;
-			}
 			for (int i = 0; i < ShopManager.AGamePack.Length; i++)
 			{
-				if (iapPurchased.ContainsKey(ShopManager.AGamePack[i]) && iapPurchased[ShopManager.AGamePack[i]] > 0)
+				if (Singleton<GameDataManager>.I.IsBoughtIAPPack(ShopManager.AGamePack[i]))
 				{
 					return false;
 				}

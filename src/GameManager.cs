@@ -260,12 +260,13 @@ public class GameManager : SingletonMono<GameManager>
 
     public void PlayerWin()
     {
-
+        // A perfect win: the player's HP bar is still full at the KO.
+        isPrefectWin = SingletonMono<InGameGUI>.I.p1Hub.IMG_HP.fillAmount >= 1f;
     }
 
     public void PlayerLose()
     {
-
+        isPrefectWin = false;
     }
 
     public void NextEnemy()
@@ -414,10 +415,9 @@ public class GameManager : SingletonMono<GameManager>
     {
         int gm = (int)gameMode;
         int df = (int)gameDifficult;
-        // The lookup index is difficulty * 4 + mode, so each difficulty spans four consecutive
-        // records. For example, MEDIUM (1) with SURVIVAL (2) gives record 6. Modes numbered 4 and
-        // above (DAILY, TOURNAMENT) land on the next difficulty's slots.
-        int idx = df * 4 + gm;
+        // The lookup index is difficulty * 6 + mode, as on the mode screen: each difficulty spans
+        // six consecutive records. For example, MEDIUM (1) with SURVIVAL (2) gives record 8.
+        int idx = df * 6 + gm;
 
         ConfigGameModeRecord configGameMode = ConfigDataManager.configGameMode.GetRecord(idx);
 

@@ -227,6 +227,7 @@ public class ShopManager : SingletonMono<ShopManager>
 			return;
 		}
 		var index = Array.FindIndex(ShopManager.AGamePack, x => x == packageID);
+		bool hasFirstPurchaseBonus = DataManager.I.hasFirstPurchaseBonus;
 		GameDataManager.I.BuyIAPPack(packageID, index >= 0 && index < ShopManager.AGamePackPrice.Length ? ShopManager.AGamePackPrice[index] : 0);
 		switch (packageID)
 		{
@@ -237,7 +238,7 @@ public class ShopManager : SingletonMono<ShopManager>
 		case AGame_DiamondPack_5:
 		case AGame_DiamondPack_6:
 			int diamond = 100;
-			if (DataManager.I.hasFirstPurchaseBonus)
+			if (hasFirstPurchaseBonus)
 				diamond += diamond / 2;
 			DataManager.I.saveData.diamond += diamond;
 			var bp = new BuyDiamondDialogParams();

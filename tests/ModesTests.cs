@@ -88,6 +88,7 @@ public class ModesTests : GameTest
         Do("tap SelectModeView.OnDifficultChange");
         Assert.Contains("LBL_MODE_NAME: STORY MODE", Commands.Show());
         Assert.Contains("LBL_DIFFICULT: DIFFICULTY: HARD", Commands.Show());
+        Assert.Contains("LBL_REWARD: x 200", Commands.Show());
         Do("tap SelectModeView.OnGo", 2f);
         Assert.Equal("ArcadeView", View);
         Pick(2);
@@ -101,18 +102,20 @@ public class ModesTests : GameTest
         Assert.Same(Level(Game.npc), npc.currentPowerData);
 
         int zeni = SingletonMono<DataManager>.I.zeni;
+        player.HP -= 10;
         Ko();
         RunUntil(() => View == "RewardView", 10f);
         Do("tap RatingDialog.OnNo");
         Assert.Contains("LBL_TITLE: YOU WIN", Commands.Show());
-        Assert.Contains("LBL_REWARD: x150", Commands.Show());
+        Assert.Contains("LBL_REWARD: x200", Commands.Show());
+        Assert.Contains("LBL_BONUS: x0", Commands.Show());
         Assert.Equal(1, SingletonMono<DataManager>.I.GetDailyMission(MissionName.ARCADEGAMEMODE).number);
 
         // Claim offers the video; declining it pays the reward once and goes back to the modes.
         Do("tap RewardView.OnClaim");
         Assert.Contains("dialog: MessageWithOptionDialog", Commands.Show());
         Do("tap MessageWithOptionDialog.OnBack", 3f);
-        Assert.Equal(zeni + 150, SingletonMono<DataManager>.I.zeni);
+        Assert.Equal(zeni + 200, SingletonMono<DataManager>.I.zeni);
         Assert.Equal(SceneIndex.MainScene, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("SelectModeView", View);
         Assert.Empty(errors);
@@ -353,15 +356,14 @@ public class ModesTests : GameTest
         Assert.DoesNotContain("REBORN", Commands.Show());
         Assert.Contains("LBL_MAIN_MENU: MAIN MENU", Commands.Show());
 
-        // Replay starts the same match afresh; a claim after the offered video pays a perfect win's
-        // reward and bonus twice.
+        // Replay starts the same match afresh; a claim after the offered video pays a win's reward
+        // and, as the player was never hit, the perfect-win bonus twice.
         Do("tap RewardView.OnReplay", 3f);
         Assert.Equal("PrepareFightView", View);
         Started();
         Assert.Equal(("Player_FIGHTER_6", "NPC_FIGHTER_1"), (player.name, npc.name));
         Assert.Equal(0, SingletonMono<InGameManager>.I.RebornCounter);
         int zeni = SingletonMono<DataManager>.I.zeni;
-        Game.isPrefectWin = true;
         npc.HP = 0;
         RunUntil(() => View == "RewardView", 10f);
         Do("tap RatingDialog.OnNo");
@@ -380,7 +382,7 @@ public class ModesTests : GameTest
         LoadConfig();
         GameManager game = Game;
         (GameMode, GameDifficult, int)[] rewards = { (GameMode.STORY, GameDifficult.EASY, 100),
-            (GameMode.VERSUS, GameDifficult.HARD, 150), (GameMode.STORY, GameDifficult.EXPERT, 200) };
+            (GameMode.VERSUS, GameDifficult.HARD, 200), (GameMode.STORY, GameDifficult.EXPERT, 300) };
         foreach (var (mode, difficult, reward) in rewards)
         {
             game.gameMode = mode;

@@ -239,7 +239,6 @@ public class ShopTests : GameTest
             DialogManager.Hide();
             shop.BuyAGamePack(0);
             DialogManager.Hide();
-            Data.saveData.iapPurchased[ShopManager.AGame_DiamondPack_2] = 1;
             int diamonds = Data.diamond;
             shop.BuyAGamePack(1);
             Assert.Equal(diamonds + 100, Data.diamond);
