@@ -64,6 +64,8 @@ public class CasinoTests : GameTest
         NextRoll(roll => roll == 30000);
         Spin("BuySpin");
         Assert.Contains("(4 Diamond)", Commands.Show());
+        // The wheel that holds the reward images stops on the second slot, 45 degrees round.
+        Assert.InRange(Casino.RewardImages[1].transform.parent.eulerAngles.z, 35f, 55f);
         Commands.Run("tap MessageWithOptionDialog.OnBack");
         Assert.Equal(22, Data.diamond);
 

@@ -13,6 +13,9 @@ public class DataTests : GameTest
         Assert.NotEmpty(ConfigDataManager.configAI.GetAiLevel((int)GameDifficult.EXPERT));
         Assert.Equal(24, ConfigDataManager.configGameMode.records.Count);
         Assert.Equal(MissionName.NUMBER_OPEN_PANEL_DAILY_REWARD, ConfigDataManager.configDailyMission.records.Last().id);
+        // The fighter views bind tile i to record i and know the random tile as the last record,
+        // so no coming-soon record (which gets no tile) may stand before it.
+        Assert.DoesNotContain(ConfigDataManager.configFighter.records, r => r.price_type == CurrencyType.COMMING_SOON);
 
         GameSaveData save = new GameSaveData();
         save.InitData();

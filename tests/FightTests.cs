@@ -204,6 +204,18 @@ public class FightTests : GameTest
         Do("press KI", 2.5f);
         Assert.Equal(typeof(PlayerUltimateMoveS3State), player.ultimateMoveState.GetType());
         Assert.True(npc.HP < hp);
+
+        // A second level's plain ultimate fires its beam too.
+        EngineLoop.Reset();
+        StartMatch(GameMode.TRANING, 2, 1);
+        Do("hold CHARGE");
+        RunUntil(() => player.KI >= 100, 4f);
+        Do("release CHARGE", 0.2f);
+        Do("hold CHARGE", 1.5f);
+        Assert.Equal("FIGHTER_3_L2", player.currentPowerData.name);
+        hp = npc.HP;
+        Do("press KI", 2.5f);
+        Assert.True(npc.HP < hp);
         Assert.Empty(errors);
     }
 

@@ -394,6 +394,7 @@ public class ModesTests : GameTest
         game.gameMode = GameMode.SURVIVAL;
         game.gameDifficult = GameDifficult.MEDIUM;
         game.player = 5;
+        ConfigDataManager.configFighter.records[10].price_type = CurrencyType.COMMING_SOON;
         HashSet<int> drawn = new HashSet<int>();
         for (int run = 0; run < 40; run++)
         {
@@ -411,7 +412,7 @@ public class ModesTests : GameTest
             }
         }
         Assert.DoesNotContain(5, drawn);
-        Assert.DoesNotContain(56, drawn);
+        Assert.DoesNotContain(10, drawn);
         Assert.Contains(drawn, i => i > 5);
     }
 }

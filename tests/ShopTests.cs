@@ -69,6 +69,8 @@ public class ShopTests : GameTest
     public void AdFightersCountWatchedVideosAndAComingSoonFighterOnlyShowsItsLabel()
     {
         BootToMenu();
+        var records = ConfigDataManager.configFighter.records;
+        records.Insert(records.Count - 1, new ConfigFighterRecord { name = "SOON", display_name = "SOON", skin_name = "FIGHTER_1", image = "SOON", level_data = "FIGHTER_1", unlock_price = 1, price_type = CurrencyType.COMMING_SOON });
         Tap("MenuView.OnShop");
         ShopItem frieza = Card("FRIEZA");
         Assert.Equal("View 0/3 Ads\nto unlock", frieza.VIEWADS.text);
@@ -87,7 +89,7 @@ public class ShopTests : GameTest
         Click(Card("FIGHTER_13").BTN_UNLOCK.gameObject);
         Assert.Contains("CurrentAdsWatched: 3/30", Commands.Show());
 
-        ShopItem soon = Card("FIGHTER_57");
+        ShopItem soon = Card("SOON");
         Assert.False(soon.BTN_UNLOCK.gameObject.activeSelf);
         Assert.False(soon.OBJ_GOTOSTORE.activeSelf);
         Assert.Equal("COMMING SOON!", soon.OBJ_UNLOCKED.GetComponentInChildren<Text>().text);
@@ -208,7 +210,8 @@ public class ShopTests : GameTest
         Commands.Run("tap BuyStarterPackDialog.OnOK");
         Commands.Run("tap MenuView.ShowPremium");
         Assert.Contains("dialog: PremiumVersionDialog", Commands.Show());
-        Commands.Run("tap PremiumVersionDialog.OnOK");
+        Commands.Run("tap PremiumVersionDialog.OnBuyIAPPack");
+        Assert.Matches("^market://details\\?id=.+", Application.LastOpenedURL);
         Commands.Run("tap MenuView.OnRemoveAds");
         Assert.False(SingletonMono<AdsManager>.I.IsBoughtRemoveAds());
         Assert.Null(DialogManager.CurrentDialog());
