@@ -56,6 +56,23 @@ public class FightTests : GameTest
         Assert.True(npc.isDead);
     }
 
+    /// <summary>While charging, charges on to full KI and transforms.</summary>
+    void Transform()
+    {
+        RunUntil(() => player.KI >= 100, 4f);
+        Do("release CHARGE", 0.2f);
+        Do("hold CHARGE", 1.5f);
+    }
+
+    /// <summary>While charging, fires the ultimate: one of that kind, and it hits.</summary>
+    void Ultimate(Type kind)
+    {
+        int hp = npc.HP;
+        Do("press KI", 2.5f);
+        Assert.Equal(kind, player.ultimateMoveState.GetType());
+        Assert.True(npc.HP < hp);
+    }
+
     static HitData Hit(HitType type, int dame, bool canCounter = false)
     {
         return new HitData { hitType = type, hitDirection = HitDirection.Horizol, dame = dame, stunTime = 0.5f, canCounter = canCounter };
@@ -159,13 +176,8 @@ public class FightTests : GameTest
         Do("hold CHARGE");
         Assert.Equal(player.chargeEnergyState, player.currentState);
         RunUntil(() => player.KI >= 50, 1f);
-        hp = npc.HP;
-        Do("press KI", 2.5f);
-        Assert.Equal(typeof(PlayerUltimateMoveState), player.ultimateMoveState.GetType());
-        Assert.True(npc.HP < hp);
-        RunUntil(() => player.KI >= 100, 4f);
-        Do("release CHARGE", 0.2f);
-        Do("hold CHARGE", 1.5f);
+        Ultimate(typeof(PlayerUltimateMoveState));
+        Transform();
         Assert.Equal("FIGHTER_6_L2", player.currentPowerData.animatorController);
         Assert.Equal(1680, player.HP);
         Do("release CHARGE");
@@ -182,40 +194,25 @@ public class FightTests : GameTest
         Assert.Equal(player.counterState, player.currentState);
         Do("release BLOCK", 1f);
         RunUntil(() => player.KI >= 50, 2f);
-        hp = npc.HP;
-        Do("press KI", 2.5f);
-        Assert.Equal(typeof(PlayerUltimateMoveS1State), player.ultimateMoveState.GetType());
-        Assert.True(npc.HP < hp);
+        Ultimate(typeof(PlayerUltimateMoveS1State));
 
         // The other tutorial fighter fires the two other kinds of ultimate, before and after its
         // transformation.
         EngineLoop.Reset();
         StartMatch(GameMode.TRANING, 0, 5);
         Do("hold CHARGE", 0.2f);
-        hp = npc.HP;
-        Do("press KI", 2.5f);
-        Assert.Equal(typeof(PlayerUltimateMoveS2State), player.ultimateMoveState.GetType());
-        Assert.True(npc.HP < hp);
-        RunUntil(() => player.KI >= 100, 4f);
-        Do("release CHARGE", 0.2f);
-        Do("hold CHARGE", 1.5f);
+        Ultimate(typeof(PlayerUltimateMoveS2State));
+        Transform();
         RunUntil(() => player.KI >= 50, 2f);
-        hp = npc.HP;
-        Do("press KI", 2.5f);
-        Assert.Equal(typeof(PlayerUltimateMoveS3State), player.ultimateMoveState.GetType());
-        Assert.True(npc.HP < hp);
+        Ultimate(typeof(PlayerUltimateMoveS3State));
 
         // A second level's plain ultimate fires its beam too.
         EngineLoop.Reset();
         StartMatch(GameMode.TRANING, 2, 1);
         Do("hold CHARGE");
-        RunUntil(() => player.KI >= 100, 4f);
-        Do("release CHARGE", 0.2f);
-        Do("hold CHARGE", 1.5f);
+        Transform();
         Assert.Equal("FIGHTER_3_L2", player.currentPowerData.name);
-        hp = npc.HP;
-        Do("press KI", 2.5f);
-        Assert.True(npc.HP < hp);
+        Ultimate(typeof(PlayerUltimateMoveState));
         Assert.Empty(errors);
     }
 
