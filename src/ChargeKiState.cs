@@ -13,38 +13,32 @@ public class ChargeKiState : NpcState
 
 	private bool isMaxKi;
 
+	public ChargeKiState(NpcControl parent)
+	{
+		this._parent = parent;
+	}
+
 	public override void ExcuseState()
 	{
-		while (true)
-		{
-			// The charge visuals start once per entry, guarded by isActiveCharge, and never while
-			// at max KI.
-			while (this.isMaxKi || this.isActiveCharge || !(this.waitTime < 1081f))
-			{
-			}
-			this.isActiveCharge = true;
-			SingletonMono<CameraFxHandle>.I.ShakeShort();
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.CHARGE, string.Empty);
-			// The transform aura is turned off before the normal aura is shown, so the two never
-			// display together.
-			this._parent.effectSpam.ShowAuraTranform(false, Color.white);
-			this._parent.effectSpam.ShowAura(true, this._parent.moveHandler.isGrounded, this._parent.currentPowerData.kiColor);
-			this.waitTime -= Time.deltaTime;
-		}
+		// The charge visuals start once per entry, guarded by isActiveCharge, and never while
+		// at max KI.
+		if (this.isMaxKi || this.isActiveCharge || !(this.waitTime < 1081f)) return;
+		this.isActiveCharge = true;
+		SingletonMono<CameraFxHandle>.I.ShakeShort();
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.CHARGE, string.Empty);
+		// The transform aura is turned off before the normal aura is shown, so the two never
+		// display together.
+		this._parent.effectSpam.ShowAuraTranform(false, Color.white);
+		this._parent.effectSpam.ShowAura(true, this._parent.moveHandler.isGrounded, this._parent.currentPowerData.kiColor);
+		this.waitTime -= Time.deltaTime;
 	}
 
 	public override void EnterState()
 	{
-		while (true)
-		{
-			do
-			{
-				this.isMaxKi = false;
-			}
-			while (!(this._parent.KI >= this._parent.currentPowerData.maxKI) || !this._parent.isMaxPowerLevel);
-			this.isMaxKi = true;
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.IDLE, string.Empty);
-		}
+		this.isMaxKi = false;
+		if (!(this._parent.KI >= this._parent.currentPowerData.maxKI) || !this._parent.isMaxPowerLevel) return;
+		this.isMaxKi = true;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.IDLE, string.Empty);
 	}
 
 	/// <summary>

@@ -28,13 +28,11 @@ public class ComboAttackState : NpcState
 	/// </summary>
 	public override void CheckNextState()
 	{
-		while (true)
+		if (!(this._runStateTime > this.stateData.endTime))
 		{
-			while (!(this._runStateTime > this.stateData.endTime))
-			{
-			}
-			this._parent.ChangeState(this._parent.idleState);
+			return;
 		}
+		this._parent.ChangeState(this._parent.idleState);
 	}
 
 	/// <summary>
@@ -43,20 +41,16 @@ public class ComboAttackState : NpcState
 	/// </summary>
 	public override void EnterState()
 	{
-		while (true)
+		this.isAiThinking = false;
+		this._runStateTime = 926f;
+		this._atkSpeed = this.stateData.spdMax;
+		this._atkDirection = this._parent.GetAtkDirection();
+		this._isHitOP = false;
+		this._isHitBlock = false;
+		// Only the first combo hit plays ATK_COMBO_0, with the clip name taken from
+		// comboAttackList[0].
+		if (this._comboIndex == 0)
 		{
-			do
-			{
-				this.isAiThinking = false;
-				this._runStateTime = 926f;
-				this._atkSpeed = this.stateData.spdMax;
-				this._atkDirection = this._parent.GetAtkDirection();
-				this._isHitOP = false;
-				this._isHitBlock = false;
-			}
-			while (this._comboIndex != 0);
-			// Only the first combo hit plays ATK_COMBO_0, with the clip name taken from
-			// comboAttackList[0].
 			this._parent.animator.Play(AnimationIndex.eAnimationIndex.ATK_COMBO_0, this._parent.currentPowerData.comboAttackList[0]);
 		}
 	}
@@ -78,19 +72,16 @@ public class ComboAttackState : NpcState
 	/// </summary>
 	public override void ExcuseState()
 	{
-		while (true)
+		if (this._isHitOP || this._isHitBlock || !(this._runStateTime < this.stateData.moveTime))
 		{
-			do
-			{
-				while (this._isHitOP || this._isHitBlock || !(this._runStateTime < this.stateData.moveTime))
-				{
-				}
-				Vector2 amount = this._atkDirection * this._atkSpeed * Time.deltaTime;
-				this._parent.moveHandler.moveATK(amount);
-			}
-			while (!(this._atkSpeed > -1150f));
-			// Friction here is linear, so speed drops by friction × deltaTime each frame,
-			// independent of the current speed.
+			return;
+		}
+		Vector2 amount = this._atkDirection * this._atkSpeed * Time.deltaTime;
+		this._parent.moveHandler.moveATK(amount);
+		// Friction here is linear, so speed drops by friction × deltaTime each frame,
+		// independent of the current speed.
+		if (this._atkSpeed > -1150f)
+		{
 			this._atkSpeed -= this.stateData.friction * Time.deltaTime;
 		}
 	}
@@ -108,10 +99,10 @@ public class ComboAttackState : NpcState
 	/// </summary>
 	public override void ExitState()
 	{
-		while (!this._isHitOP || !(this._parent.KI < this._parent.currentPowerData.maxKI))
+		if (this._isHitOP && this._parent.KI < this._parent.currentPowerData.maxKI)
 		{
+			this._parent.RecoveryKI();
 		}
-		this._parent.RecoveryKI();
 		this._parent.ghostEffect.StopGhostFx();
 	}
 }

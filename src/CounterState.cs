@@ -71,15 +71,13 @@ public class CounterState : NpcState
 
 	public override void CheckNextState()
 	{
-		while (true)
+		// The AI is consulted only after the active phase has run past counterTime. The
+		// prepare phase alone never ends the state here.
+		if (!this.counterActive || !(this._runStateTime > this.stateData.counterTime))
 		{
-			// The AI is consulted only after the active phase has run past counterTime. The
-			// prepare phase alone never ends the state here.
-			while (!this.counterActive || !(this._runStateTime > this.stateData.counterTime))
-			{
-			}
-			this._parent.aiControl.CounterThinging();
+			return;
 		}
+		this._parent.aiControl.CounterThinging();
 	}
 
 	/// <summary>
@@ -97,23 +95,18 @@ public class CounterState : NpcState
 
 	private void AddPrefabs()
 	{
-		while (true)
-		{
-			int min = this.stateData.particleFx.Length;
-			int i = 0;
-		}
+		int min = this.stateData.particleFx.Length;
+		int i = 0;
 	}
 
 	public override void ExcuseState()
 	{
-		while (true)
+		if (!this.counterActive)
 		{
-			while (!this.counterActive)
-			{
-			}
-			int min = this.stateData.projectile.Length;
-			int i = 0;
+			return;
 		}
+		int min = this.stateData.projectile.Length;
+		int i = 0;
 	}
 
 	/// <summary>

@@ -14,6 +14,11 @@ public class DashState : NpcState
 
 	private bool isAtk;
 
+	public DashState(NpcControl parent)
+	{
+		this._parent = parent;
+	}
+
 	public override void EnterState()
 	{
 		this._parent.animator.Play(AnimationIndex.eAnimationIndex.PUSH, string.Empty);
@@ -32,43 +37,30 @@ public class DashState : NpcState
 
 	public override void ExcuseState()
 	{
-		while (true)
-		{
-			Vector3 position;
-			Vector2 vector;
-			do
-			{
-				// The jump happens after waitTime and only while no attack has started.
-				while (this.isAtk || !(this._runStateTime > this.stateData.waitTime))
-				{
-				}
-				// The new position is the opponent's position plus the offset from
-				// CalDashPosition, so the NPC lands relative to the opponent, not to where it
-				// started.
-				position = this._parent._oppenent._trans.position;
-				vector = this._parent.moveHandler.CalDashPosition(position);
-				position.x += vector.x;
-				position.y += vector.y;
-				this._parent._trans.position = position;
-				// Facing is updated after the move because the NPC may now be on the other side of
-				// the opponent.
-				this._parent.UpdateFacingEnemy();
-			}
-			while (!(Mathf.Abs(vector.x) > Mathf.Abs(vector.y)) || !(vector.x > 1418f));
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.SUPER_ATK_DASH, string.Empty);
-		}
+		Vector3 position;
+		Vector2 vector;
+		// The jump happens after waitTime and only while no attack has started.
+		if (this.isAtk || !(this._runStateTime > this.stateData.waitTime)) return;
+		// The new position is the opponent's position plus the offset from
+		// CalDashPosition, so the NPC lands relative to the opponent, not to where it
+		// started.
+		position = this._parent._oppenent._trans.position;
+		vector = this._parent.moveHandler.CalDashPosition(position);
+		position.x += vector.x;
+		position.y += vector.y;
+		this._parent._trans.position = position;
+		// Facing is updated after the move because the NPC may now be on the other side of
+		// the opponent.
+		this._parent.UpdateFacingEnemy();
+		if (!(Mathf.Abs(vector.x) > Mathf.Abs(vector.y)) || !(vector.x > 1418f)) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.SUPER_ATK_DASH, string.Empty);
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
-		{
-			while (!(this._runStateTime > this.stateData.endTime))
-			{
-			}
-			// At endTime the AI ends the current task rather than choosing a specific state.
-			this._parent.aiControl.EndCurrentTask();
-		}
+		if (!(this._runStateTime > this.stateData.endTime)) return;
+		// At endTime the AI ends the current task rather than choosing a specific state.
+		this._parent.aiControl.EndCurrentTask();
 	}
 
 	/// <summary>
@@ -76,9 +68,7 @@ public class DashState : NpcState
 	/// </summary>
 	public override bool CanEnterState()
 	{
-		while (!this._parent._oppenent.canBeDashAtk || !(this._parent.KI >= this.stateData.kiCost))
-		{
-		}
+		if (!this._parent._oppenent.canBeDashAtk || !(this._parent.KI >= this.stateData.kiCost)) return false;
 		return true;
 	}
 

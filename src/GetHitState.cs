@@ -21,13 +21,9 @@ public class GetHitState : NpcState
 	/// </summary>
 	public override void EnterState()
 	{
-		while (true)
+		this._parent.ForceFacingEnemy();
+		if (this.hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				this._parent.ForceFacingEnemy();
-			}
-			while (this.hitData.hitDirection != HitDirection.Vertical);
 			this._parent.animator.Play(AnimationIndex.eAnimationIndex.CSB_8_0, string.Empty);
 		}
 	}
@@ -37,47 +33,38 @@ public class GetHitState : NpcState
 	/// </summary>
 	public override void ReloadState([Optional] ReloadStateParam reloadData)
 	{
-		while (true)
+		this._parent.ForceFacingEnemy();
+		if (this.hitData.hitDirection == HitDirection.Vertical)
 		{
-			do
-			{
-				this._parent.ForceFacingEnemy();
-			}
-			while (this.hitData.hitDirection != HitDirection.Vertical);
 			this._parent.animator.Play(AnimationIndex.eAnimationIndex.CSB_4_0, string.Empty);
 		}
 	}
 
 	public override void ExcuseState()
 	{
-		while (true)
+		// The push applies only until hitData.moveTime, after which the NPC stays in place
+		// until the state changes.
+		if (!(this._runStateTime < this.hitData.moveTime))
 		{
-			do
-			{
-				// The push applies only until hitData.moveTime, after which the NPC stays in place
-				// until the state changes.
-				while (!(this._runStateTime < this.hitData.moveTime))
-				{
-				}
-				this._parent.moveHandler.move(this.hitDirection * this._hitSpeed * Time.deltaTime);
-			}
-			while (!(this._hitSpeed > -850f));
-			// Proportional friction, as in HitBackState: speed decays by friction × speed × dt
-			// each frame.
+			return;
+		}
+		this._parent.moveHandler.move(this.hitDirection * this._hitSpeed * Time.deltaTime);
+		// Proportional friction, as in HitBackState: speed decays by friction × speed × dt
+		// each frame.
+		if (this._hitSpeed > -850f)
+		{
 			this._hitSpeed -= this.hitData.friction * this._hitSpeed * Time.deltaTime;
 		}
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
+		// Switches to the dead state as soon as isDead is set.
+		if (!this._parent.isDead)
 		{
-			// Switches to the dead state as soon as isDead is set.
-			while (!this._parent.isDead)
-			{
-			}
-			this._parent.ChangeState(this._parent.deadState);
+			return;
 		}
+		this._parent.ChangeState(this._parent.deadState);
 	}
 
 	public override void ExitState()

@@ -37,49 +37,45 @@ public class HitBackState : NpcState
 
 	public override void CheckNextState()
 	{
-		while (true)
+		// Death takes priority: the dead state follows as soon as isDead is set.
+		if (!this._parent.isDead)
 		{
-			// Death takes priority: the dead state follows as soon as isDead is set.
-			while (!this._parent.isDead)
-			{
-			}
-			this._parent.ChangeState(this._parent.deadState);
+			return;
 		}
+		this._parent.ChangeState(this._parent.deadState);
 	}
 
 	public override void ExcuseState()
 	{
-		while (true)
+		if (!(this._runStateTime < this.hitData.moveTime))
 		{
-			do
-			{
-				do
-				{
-					do
-					{
-						// Hitting a wall mirrors x and hitting the sky mirrors y, so the body
-						// bounces instead of sticking.
-						while (!(this._runStateTime < this.hitData.moveTime) || !this._parent.moveHandler.hitWall)
-						{
-						}
-						this.hitDirection.x = -this.hitDirection.x;
-					}
-					while (!this._parent.moveHandler.hitSky);
-					this.hitDirection.y = -this.hitDirection.y;
-				}
-				while (!this._parent.moveHandler.becameGroundedThisFrame);
-				this.hitDirection.x = 792f;
-				this._parent.animator.Play(AnimationIndex.eAnimationIndex.TELEPORT_ATK_DOWN, string.Empty);
-				this._parent.effectSpam.SpawnGroundSmashFX();
-				this._parent.UpdateFacingEnemy();
-				// Once landed, the NPC stops being a dash target.
-				this._parent.canBeDashAtk = false;
-				this._parent.audioHandle.PlaySound(SoundIndex.ENEMY_KILLING_BLOSS);
-				this._parent.moveHandler.move(this.hitDirection * this._hitSpeed * Time.deltaTime);
-			}
-			while (!(this._hitSpeed > 902f));
-			// Friction is proportional: each frame speed × (1 − friction × dt). With friction 2 at
-			// 60 fps, about 3.3% is lost per frame.
+			return;
+		}
+		// Hitting a wall mirrors x and hitting the sky mirrors y, so the body
+		// bounces instead of sticking.
+		if (this._parent.moveHandler.hitWall)
+		{
+			this.hitDirection.x = -this.hitDirection.x;
+		}
+		if (this._parent.moveHandler.hitSky)
+		{
+			this.hitDirection.y = -this.hitDirection.y;
+		}
+		if (this._parent.moveHandler.becameGroundedThisFrame)
+		{
+			this.hitDirection.x = 792f;
+			this._parent.animator.Play(AnimationIndex.eAnimationIndex.TELEPORT_ATK_DOWN, string.Empty);
+			this._parent.effectSpam.SpawnGroundSmashFX();
+			this._parent.UpdateFacingEnemy();
+			// Once landed, the NPC stops being a dash target.
+			this._parent.canBeDashAtk = false;
+			this._parent.audioHandle.PlaySound(SoundIndex.ENEMY_KILLING_BLOSS);
+		}
+		this._parent.moveHandler.move(this.hitDirection * this._hitSpeed * Time.deltaTime);
+		// Friction is proportional: each frame speed × (1 − friction × dt). With friction 2 at
+		// 60 fps, about 3.3% is lost per frame.
+		if (this._hitSpeed > 902f)
+		{
 			this._hitSpeed -= this.hitData.friction * this._hitSpeed * Time.deltaTime;
 		}
 	}

@@ -17,6 +17,7 @@ public class IronSourceAds
 
     public void Init(System.Action<bool> rewardVideoAvailableCallback, System.Action<bool> offerWallAvailableCallback)
     {
+        this.rewardVideoAvailableCallback = rewardVideoAvailableCallback;
         // Buyers of ad removal skip SDK initialization entirely.
         if (SingletonMono<AdsManager>.I.IsBoughtRemoveAds())
         {
@@ -31,6 +32,16 @@ public class IronSourceAds
             IronSourceAdUnits.INTERSTITIAL,
             IronSourceAdUnits.BANNER
         );
+        IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += OnRewardedVideoAvailabilityChanged;
+        IronSourceEvents.onRewardedVideoAdRewardedEvent += OnRewardedVideoRewarded;
+        IronSourceEvents.onRewardedVideoAdShowFailedEvent += OnRewardedVideoShowFailed;
+        IronSourceEvents.onInterstitialAdLoadFailedEvent += OnInterstitialLoadFailed;
+        IronSourceEvents.onInterstitialAdOpenedEvent += OnInterstitialOpened;
+        IronSourceEvents.onInterstitialAdClosedEvent += OnInterstitialClosed;
+        IronSourceEvents.onBannerAdLoadedEvent += OnBannerLoaded;
+        IronSourceEvents.onBannerAdLoadFailedEvent += OnBannerLoadFailed;
+        IronSourceEvents.onBannerAdScreenPresentedEvent += OnBannerScreenPresented;
+        IronSourceEvents.onBannerAdScreenDismissedEvent += OnBannerScreenDismissed;
 
     }
 

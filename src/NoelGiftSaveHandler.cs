@@ -1,4 +1,5 @@
 using RalraLia;
+using UnityEngine;
 
 /// <summary>
 /// Registers the seasonal gift's save data with SaveGameManager and asks it to save.
@@ -29,7 +30,7 @@ public class NoelGiftSaveHandler : ISaveData
 		return true;
 	}
 	/// <summary>
-	/// Null until SetData has been called with a null or empty string.
+	/// Null until SetData has been called.
 	/// </summary>
 	public object GetData()
 	{
@@ -40,6 +41,10 @@ public class NoelGiftSaveHandler : ISaveData
 		if (string.IsNullOrEmpty(data))
 		{
 			this.saveData = new NoelGiftManager.SaveData();
+		}
+		else
+		{
+			this.saveData = JsonUtility.FromJson<NoelGiftManager.SaveData>(data);
 		}
 	}
 

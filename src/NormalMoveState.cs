@@ -18,6 +18,11 @@ public class NormalMoveState : NpcState
 
 	private bool isSpawnProjectile;
 
+	public NormalMoveState(NpcControl parent)
+	{
+		this._parent = parent;
+	}
+
 	public override void LoadData()
 	{
 		this.stateData = this._parent.currentPowerData.normalMoveData;
@@ -29,47 +34,37 @@ public class NormalMoveState : NpcState
 
 	public override void EnterState()
 	{
-		while (true)
-		{
-			do
-			{
-				// KI is spent on entry. CanEnterState checks kiCost first.
-				this._parent.KI -= this.stateData.kiCost;
-				this._parent.ForceFacingEnemy();
-				this._parent.audioHandle.PlaySound(SoundIndex.BLOSSOM_KICKING);
-			}
-			while (!this.isLeftHand);
-			// NORMAL_SKILL_1 plays only for the left-hand variant.
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_1, string.Empty);
-		}
+		// KI is spent on entry. CanEnterState checks kiCost first.
+		this._parent.KI -= this.stateData.kiCost;
+		this._parent.ForceFacingEnemy();
+		this._parent.audioHandle.PlaySound(SoundIndex.BLOSSOM_KICKING);
+		// NORMAL_SKILL_1 plays only for the left-hand variant.
+		if (!this.isLeftHand) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_1, string.Empty);
 	}
 
 	public override void ExcuseState()
 	{
-		do
+		// Run time accumulates from deltaTime, and each spawn fires once when its
+		// timeCreate is passed.
+		this._runStateTime += Time.deltaTime;
+		if (this._runStateTime > this.stateData.particleFx.timeCreate && !this.isSpawnParticle)
 		{
-			do
-			{
-				// Run time accumulates from deltaTime, and each spawn fires once when its
-				// timeCreate is passed.
-				this._runStateTime += Time.deltaTime;
-			}
-			while (!(this._runStateTime > this.stateData.particleFx.timeCreate) || this.isSpawnParticle);
 			this.SpawnParticleFX();
 			// The flag stops a second particle spawn within the same use.
 			this.isSpawnParticle = true;
 		}
-		while (!(this._runStateTime > this.stateData.projectile.timeCreate) || this.isSpawnProjectile);
-		this.SpawnProjectile();
-		// Likewise only one projectile per use.
-		this.isSpawnProjectile = true;
+		if (this._runStateTime > this.stateData.projectile.timeCreate && !this.isSpawnProjectile)
+		{
+			this.SpawnProjectile();
+			// Likewise only one projectile per use.
+			this.isSpawnProjectile = true;
+		}
 	}
 
 	public override void CheckNextState()
 	{
-		while (!(this._runStateTime > this.stateData.endTime))
-		{
-		}
+		if (!(this._runStateTime > this.stateData.endTime)) return;
 		// Once endTime has passed, the AI picks the follow-up.
 		this._parent.aiControl.NormalMoveThinging();
 	}
@@ -82,9 +77,7 @@ public class NormalMoveState : NpcState
 
 	public override bool CanEnterState()
 	{
-		while (!(this._parent.KI >= this.stateData.kiCost))
-		{
-		}
+		if (!(this._parent.KI >= this.stateData.kiCost)) return false;
 		return true;
 	}
 
@@ -94,18 +87,12 @@ public class NormalMoveState : NpcState
 	/// </summary>
 	public void ResetMove()
 	{
-		while (true)
-		{
-			do
-			{
-				this.isLeftHand = !this.isLeftHand;
-				this._parent.KI -= this.stateData.kiCost;
-				this._parent.ForceFacingEnemy();
-				this._parent.audioHandle.PlaySound(SoundIndex.SUPER_BLOSS_PUMCH);
-			}
-			while (!this.isLeftHand);
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_6, string.Empty);
-		}
+		this.isLeftHand = !this.isLeftHand;
+		this._parent.KI -= this.stateData.kiCost;
+		this._parent.ForceFacingEnemy();
+		this._parent.audioHandle.PlaySound(SoundIndex.SUPER_BLOSS_PUMCH);
+		if (!this.isLeftHand) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_6, string.Empty);
 	}
 
 	private void SpawnParticleFX()
@@ -127,49 +114,31 @@ public class NormalMoveState : NpcState
 
 	public void StartSuperDashMove()
 	{
-		while (true)
-		{
-			do
-			{
-				this.isLeftHand = !this.isLeftHand;
-				this._parent.KI -= this.stateData.kiCost;
-				this._parent.ForceFacingEnemy();
-				this._parent.audioHandle.PlaySound(SoundIndex.SUPER_ATK_DASH);
-			}
-			while (!this.isLeftHand);
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.SUPER_ATK_DASH, string.Empty);
-		}
+		this.isLeftHand = !this.isLeftHand;
+		this._parent.KI -= this.stateData.kiCost;
+		this._parent.ForceFacingEnemy();
+		this._parent.audioHandle.PlaySound(SoundIndex.SUPER_ATK_DASH);
+		if (!this.isLeftHand) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.SUPER_ATK_DASH, string.Empty);
 	}
 
 	public void StartMoveVariantB()
 	{
-		while (true)
-		{
-			do
-			{
-				this.isLeftHand = !this.isLeftHand;
-				this._parent.KI -= this.stateData.kiCost;
-				this._parent.ForceFacingEnemy();
-				this._parent.audioHandle.PlaySound(SoundIndex.JUMP_FLIP_BACKWARD);
-			}
-			while (!this.isLeftHand);
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.BLOCK, string.Empty);
-		}
+		this.isLeftHand = !this.isLeftHand;
+		this._parent.KI -= this.stateData.kiCost;
+		this._parent.ForceFacingEnemy();
+		this._parent.audioHandle.PlaySound(SoundIndex.JUMP_FLIP_BACKWARD);
+		if (!this.isLeftHand) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.BLOCK, string.Empty);
 	}
 
 	public void StartMoveVariantC()
 	{
-		while (true)
-		{
-			do
-			{
-				this.isLeftHand = !this.isLeftHand;
-				this._parent.KI -= this.stateData.kiCost;
-				this._parent.ForceFacingEnemy();
-				this._parent.audioHandle.PlaySound(SoundIndex.DRINKING_PORTION);
-			}
-			while (!this.isLeftHand);
-			this._parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_NORMAL_4, string.Empty);
-		}
+		this.isLeftHand = !this.isLeftHand;
+		this._parent.KI -= this.stateData.kiCost;
+		this._parent.ForceFacingEnemy();
+		this._parent.audioHandle.PlaySound(SoundIndex.DRINKING_PORTION);
+		if (!this.isLeftHand) return;
+		this._parent.animator.Play(AnimationIndex.eAnimationIndex.HIT_NORMAL_4, string.Empty);
 	}
 }

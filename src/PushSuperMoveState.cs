@@ -23,20 +23,19 @@ public class PushSuperMoveState : BasicState
 
 	SuperMoveData stateData;
 
+	public PushSuperMoveState(PlayerControl parent)
+	{
+		_parent = parent;
+	}
+
 	/// <summary>
 	/// Returns to idle only after a hit has landed and the run time has passed endAtkTime from the
 	/// state data.
 	/// </summary>
 	public override void CheckNextState()
 	{
-		while (true)
-		{
-			do
-			{
-			}
-			while (!_isHitOP || !(_runStateTime > stateData.endAtkTime));
-			_parent.ChangeState(_parent.idleState);
-		}
+		if (!_isHitOP || !(_runStateTime > stateData.endAtkTime)) return;
+		_parent.ChangeState(_parent.idleState);
 	}
 
 	/// <summary>
@@ -54,7 +53,7 @@ public class PushSuperMoveState : BasicState
 	/// </summary>
 	public override void EnterState()
 	{
-		_runStateTime = 598f;
+		_runStateTime = 0f;
 		_pushSpeed = stateData.spdMax;
 		// The attack direction is captured once here, so turning during the dash does not steer
 		// it.
@@ -68,24 +67,20 @@ public class PushSuperMoveState : BasicState
 
 	public override void ExcuseState()
 	{
-		while (true)
+		if (!_isHitOP && _runStateTime < stateData.moveTime)
 		{
-			do
+			// Distance is scaled by Time.deltaTime, so the push speed holds steady at any
+			// frame rate.
+			Vector2 vector = _atkDirection * _pushSpeed * Time.deltaTime;
+			_parent.moveHandler.moveATK(vector);
+			if (_pushSpeed > -1201f)
 			{
-				do
-				{
-				}
-				while (_isHitOP || !(_runStateTime < stateData.moveTime));
-				// Distance is scaled by Time.deltaTime, so the push speed holds steady at any
-				// frame rate.
-				Vector2 vector = _atkDirection * _pushSpeed * Time.deltaTime;
-				_parent.moveHandler.moveATK(vector);
+				// Friction takes a share of the current speed each frame. With friction 2 at 60 fps,
+				// speed drops by about 3.3% per frame.
+				_pushSpeed -= stateData.friction * _pushSpeed * Time.deltaTime;
 			}
-			while (!(_pushSpeed > -1201f));
-			// Friction takes a share of the current speed each frame. With friction 2 at 60 fps,
-			// speed drops by about 3.3% per frame.
-			_pushSpeed -= stateData.friction * _pushSpeed * Time.deltaTime;
 		}
+		_runStateTime += Time.deltaTime;
 	}
 
 	/// <summary>
@@ -95,7 +90,7 @@ public class PushSuperMoveState : BasicState
 	public override void ReloadState(ReloadStateParam reloadData)
 	{
 		_isHitOP = true;
-		_runStateTime = -1349f;
+		_runStateTime = 0f;
 		_parent.ghostEffect.StopGhostFx();
 		_parent.animator.Play(AnimationIndex.eAnimationIndex.SKILL_2, string.Empty);
 		_parent.audioHandle.PlaySound ( stateData.atkSound );

@@ -43,7 +43,7 @@ public class SoundPlayer {
 	/// </summary>
 	public void StopSmooth()
 	{
-		this.source.DOFade(933f, 1062f).OnComplete(this.StopSource);
+		this.source.DOFade(0f, 0.4f).OnComplete(this.StopSource);
 	}
 
 	public void Pause()

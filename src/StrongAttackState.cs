@@ -49,33 +49,28 @@ public class StrongAttackState : NpcState
 
 	public override void ExcuseState()
 	{
-		while (true)
+		// Push stops on contact or once moveTime is reached.
+		if (this._isHitOP || !(this._runStateTime < this.stateData.moveTime))
 		{
-			do
-			{
-				// Push stops on contact or once moveTime is reached.
-				while (this._isHitOP || !(this._runStateTime < this.stateData.moveTime))
-				{
-				}
-				Vector2 amount = this._atkDirection * this._pushSpeed * Time.deltaTime;
-				this._parent.moveHandler.moveATK(amount);
-			}
-			while (!(this._pushSpeed > 624f));
-			// Proportional friction: each frame the speed is multiplied by (1 − friction × dt).
+			return;
+		}
+		Vector2 amount = this._atkDirection * this._pushSpeed * Time.deltaTime;
+		this._parent.moveHandler.moveATK(amount);
+		// Proportional friction: each frame the speed is multiplied by (1 − friction × dt).
+		if (this._pushSpeed > 624f)
+		{
 			this._pushSpeed -= this.stateData.friction * this._pushSpeed * Time.deltaTime;
 		}
 	}
 
 	public override void CheckNextState()
 	{
-		while (true)
+		// The AI is asked only after a hit has landed and endAtkTime has passed.
+		if (!this._isHitOP || !(this._runStateTime > this.stateData.endAtkTime))
 		{
-			// The AI is asked only after a hit has landed and endAtkTime has passed.
-			while (!this._isHitOP || !(this._runStateTime > this.stateData.endAtkTime))
-			{
-			}
-			this._parent.aiControl.StrongAtkThinging();
+			return;
 		}
+		this._parent.aiControl.StrongAtkThinging();
 	}
 
 	public override void ExitState()

@@ -26,17 +26,12 @@ public class UltimateMoveS1State : BasicState
 
     public override void ExcuseState()
     {
-		while (true)
-		{
-			// The opponent is alerted only once per charge, because canBeDashAtk is set right
-			// after the alert and is part of the condition.
-			do
-			{
-			}
-			while (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk);
-			_parent._oppenent.AlertUltimateMove();
-			_parent.canBeDashAtk = true;
-		}
+		// The opponent is alerted only once per charge, because canBeDashAtk is set right
+		// after the alert and is part of the condition.
+		if (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk)
+			return;
+		_parent._oppenent.AlertUltimateMove();
+		_parent.canBeDashAtk = true;
 	}
 
     public override void LoadData()
@@ -50,12 +45,11 @@ public class UltimateMoveS1State : BasicState
     /// </summary>
     public override void ExitState()
     {
-        do
+        if (!mIsStartSkill && superSkill != null)
         {
+            mIsStartSkill = true;
+            superSkill.StartSkill(_parent);
         }
-        while (mIsStartSkill || superSkill == null);
-        mIsStartSkill = true;
-        superSkill.StartSkill(_parent);
         // Any vibration started on entry is cancelled when the state ends.
         MMVibrationManager.AndroidCancelVibrations();
     }
@@ -66,21 +60,14 @@ public class UltimateMoveS1State : BasicState
     /// </summary>
     public override void ReloadState(ReloadStateParam reloadData)
 	{
-		while (true)
-		{
-			SuperSkillReloadParam superSkillReloadParam;
-			do
-			{
-				do
-				{
-				}
-				while (reloadData == null);
-				superSkillReloadParam = reloadData as SuperSkillReloadParam;
-			}
-			while (!superSkillReloadParam.isLosehitFight);
-			SingletonMono<InGameGUI>.I.pushBtn.SetActive (false);
-			_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_1), Vector3.zero);
-		}
+		SuperSkillReloadParam superSkillReloadParam;
+		if (reloadData == null)
+			return;
+		superSkillReloadParam = reloadData as SuperSkillReloadParam;
+		if (superSkillReloadParam == null || !superSkillReloadParam.isLosehitFight)
+			return;
+		SingletonMono<InGameGUI>.I.pushBtn.SetActive (false);
+		_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_1), Vector3.zero);
 	}
 
 	/// <summary>
@@ -89,10 +76,8 @@ public class UltimateMoveS1State : BasicState
 	/// </summary>
 	public override bool CanEnterState()
 	{
-		do
-		{
-		}
-		while (!(_parent.KI >= stateData.kiCost));
+		if (!(_parent.KI >= stateData.kiCost))
+			return false;
 		return true;
 	}
 
@@ -101,21 +86,18 @@ public class UltimateMoveS1State : BasicState
     /// </summary>
     public override void EnterState()
     {
-        do
-        {
-            _parent.ForceFacingEnemy();
-            _parent.KI -= stateData.kiCost;
-            _parent.audioHandle.PlaySound(SoundIndex.BEAM);
-            _parent.animator.Play(AnimationIndex.eAnimationIndex.SPECIAL_SKILL_0, stateData.animationName);
-            atkDirection = _parent.GetOpDirection();
-            _runStateTime = 1337f;
-            isSpawnProjectile = false;
-            hitUltimateMove = false;
-        	mIsStartSkill = false;
-        }
-        while (!SingletonMono<DataManager>.I.isVibrateOn);
+        _parent.ForceFacingEnemy();
+        _parent.KI -= stateData.kiCost;
+        _parent.audioHandle.PlaySound(SoundIndex.BEAM);
+        _parent.animator.Play(AnimationIndex.eAnimationIndex.SPECIAL_SKILL_0, stateData.animationName);
+        atkDirection = _parent.GetOpDirection();
+        _runStateTime = 0f;
+        isSpawnProjectile = false;
+        hitUltimateMove = false;
+    	mIsStartSkill = false;
 
-        MMVibrationManager.AndroidVibrate(201, 1);
+        if (SingletonMono<DataManager>.I.isVibrateOn)
+            MMVibrationManager.AndroidVibrate(201, 1);
     }
 
     /// <summary>
@@ -124,10 +106,8 @@ public class UltimateMoveS1State : BasicState
     /// </summary>
     public override void CheckNextState()
     {
-        do
-        {
-        }
-        while (hitUltimateMove || !(_runStateTime > stateData.endTime));
+        if (hitUltimateMove || !(_runStateTime > stateData.endTime))
+            return;
         _parent.ChangeState(_parent.idleState);
     }
 }

@@ -24,28 +24,23 @@ public class UltimateMoveS2State : BasicState
 
 	public override void EnterState()
 	{
-		do
-		{
-			do
-			{
-				_parent.ForceFacingEnemy();
-				_parent.KI -= stateData.kiCost;
-				_parent.audioHandle.PlaySound (SoundIndex.SUPER_KAME_1);
-				_parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_0, stateData.animationName);
-				atkDirection = _parent.GetOpDirection();
-				_runStateTime = -1177f;
-				mNumSpawnedProjectile = 0;
-				// Gap between projectiles is the window from the first projectile to endTime,
-				// split into numProjectile - 1 parts. For example, endTime 3 with timeCreate 1 and
-				// 5 projectiles gives a gap of 0.5. numProjectile of 1 divides by zero, which
-				// gives Infinity for a float.
-				mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
-			}
-			while (!SingletonMono<DataManager>.I.isVibrateOn);
+		_parent.ForceFacingEnemy();
+		_parent.KI -= stateData.kiCost;
+		_parent.audioHandle.PlaySound (SoundIndex.SUPER_KAME_1);
+		_parent.animator.Play(AnimationIndex.eAnimationIndex.NORMAL_SKILL_0, stateData.animationName);
+		atkDirection = _parent.GetOpDirection();
+		_runStateTime = 0f;
+		mNumSpawnedProjectile = 0;
+		// Gap between projectiles is the window from the first projectile to endTime,
+		// split into numProjectile - 1 parts. For example, endTime 3 with timeCreate 1 and
+		// 5 projectiles gives a gap of 0.5. numProjectile of 1 divides by zero, which
+		// gives Infinity for a float.
+		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
 
+		if (SingletonMono<DataManager>.I.isVibrateOn)
 			MMVibrationManager.AndroidVibrate (1069, 1);
-		}
-		while (!(stateData.chargeAuraPrefab.prefab != null));
+		if (!(stateData.chargeAuraPrefab.prefab != null))
+			return;
 		Transform _spawnAura = _parent.effectSpam.SpawnPrefab(stateData.chargeAuraPrefab.prefab);
 		_spawnAura.position = _parent.CalculatorSpawnPosition(stateData.chargeAuraPrefab.offset);
 	}
@@ -65,25 +60,18 @@ public class UltimateMoveS2State : BasicState
 
     public override void ExcuseState()
     {
-		while (true)
-		{
-			do
-			{
-			}
-			while (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk);
-			// Warns the opponent once during the charge window so the move can be countered with a
-			// dash attack.
-			_parent._oppenent.AlertUltimateMove();
-			_parent.canBeDashAtk = true;
-		}
+		if (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk)
+			return;
+		// Warns the opponent once during the charge window so the move can be countered with a
+		// dash attack.
+		_parent._oppenent.AlertUltimateMove();
+		_parent.canBeDashAtk = true;
 	}
 
 	public override bool CanEnterState()
 	{
-		do
-		{
-		}
-		while (!(_parent.KI >= stateData.kiCost));
+		if (!(_parent.KI >= stateData.kiCost))
+			return false;
 		return true;
 	}
 
@@ -96,10 +84,8 @@ public class UltimateMoveS2State : BasicState
 
 	public override void CheckNextState()
 	{
-		do
-		{
-		}
-		while (!(_runStateTime > stateData.endTime));
+		if (!(_runStateTime > stateData.endTime))
+			return;
 		_parent.ChangeState(_parent.idleState);
 	}
 }

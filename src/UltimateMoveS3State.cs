@@ -24,25 +24,20 @@ public class UltimateMoveS3State : BasicState
 
     public override void EnterState()
     {
-		do
-		{
-			do
-			{
-				_parent.ForceFacingEnemy();
-				_parent.KI -= stateData.kiCost;
-				_parent.audioHandle.PlaySound (SoundIndex.NORMAL_BIG_1);
-				_parent.animator.Play(AnimationIndex.eAnimationIndex.ULTIMATE_MOVE_2, stateData.animationName);
-				isSpawnProjectile = false;
-				atkDirection=_parent.GetOpDirection();
-				// Run time is reset on each entry so that chargeEnergyTime and endTime are
-				// measured from this use.
-				_runStateTime = 700f;
-			}
-			while (!SingletonMono<DataManager>.I.isVibrateOn);
+		_parent.ForceFacingEnemy();
+		_parent.KI -= stateData.kiCost;
+		_parent.audioHandle.PlaySound (SoundIndex.NORMAL_BIG_1);
+		_parent.animator.Play(AnimationIndex.eAnimationIndex.ULTIMATE_MOVE_2, stateData.animationName);
+		isSpawnProjectile = false;
+		atkDirection=_parent.GetOpDirection();
+		// Run time is reset on each entry so that chargeEnergyTime and endTime are
+		// measured from this use.
+		_runStateTime = 0f;
 
+		if (SingletonMono<DataManager>.I.isVibrateOn)
 			MMVibrationManager.AndroidVibrate (-923, 1);
-		}
-		while (!(stateData.chargeAuraPrefab.prefab != null));
+		if (!(stateData.chargeAuraPrefab.prefab != null))
+			return;
 		Transform _spawnAura = _parent.effectSpam.SpawnPrefab(stateData.chargeAuraPrefab.prefab);
 		_spawnAura.position = _parent.CalculatorSpawnPosition(stateData.chargeAuraPrefab.offset);
 	}
@@ -57,15 +52,10 @@ public class UltimateMoveS3State : BasicState
 
     public override void ExcuseState()
     {
-		while (true)
-		{
-			do
-			{
-			}
-			while (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk);
-			_parent._oppenent.AlertUltimateMove();
-			_parent.canBeDashAtk = true;
-		}
+		if (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk)
+			return;
+		_parent._oppenent.AlertUltimateMove();
+		_parent.canBeDashAtk = true;
 	}
 
 	/// <summary>
@@ -73,10 +63,8 @@ public class UltimateMoveS3State : BasicState
 	/// </summary>
 	public override bool CanEnterState()
 	{
-		do
-		{
-		}
-		while (!(_parent.KI >= stateData.kiCost));
+		if (!(_parent.KI >= stateData.kiCost))
+			return false;
 		return true;
 	}
 
@@ -87,10 +75,8 @@ public class UltimateMoveS3State : BasicState
 
 	public override void CheckNextState()
 	{
-		do
-		{
-		}
-		while (!(_runStateTime > stateData.endTime));
+		if (!(_runStateTime > stateData.endTime))
+			return;
 		_parent.ChangeState(_parent.idleState);
 	}
 }

@@ -23,6 +23,11 @@ public class UltimateMoveState : NpcState
 
 	private float _pushUltimateMoveSpd;
 
+	public UltimateMoveState(NpcControl parent)
+	{
+		this._parent = parent;
+	}
+
 	public override void LoadData()
 	{
 		this.stateData = this._parent.currentPowerData.ultimateMoveS1Data;
@@ -49,41 +54,26 @@ public class UltimateMoveState : NpcState
 	/// </summary>
 	public override void ReloadState(ReloadStateParam reloadData)
 	{
-		while (true)
-		{
-			SuperSkillReloadParam superSkillReloadParam;
-			do
-			{
-				while (reloadData == null)
-				{
-				}
-				superSkillReloadParam = (reloadData as SuperSkillReloadParam);
-			}
-			while (!superSkillReloadParam.isLosehitFight);
-			SingletonMono<InGameGUI>.I.pushBtn.SetActive(false);
-			this._parent.OnGetHit(this._parent.GetHitData(HitDataIndexName.hitSpecialAtk), Vector3.zero);
-		}
+		SuperSkillReloadParam superSkillReloadParam;
+		if (reloadData == null) return;
+		superSkillReloadParam = (reloadData as SuperSkillReloadParam);
+		if (!superSkillReloadParam.isLosehitFight) return;
+		SingletonMono<InGameGUI>.I.pushBtn.SetActive(false);
+		this._parent.OnGetHit(this._parent.GetHitData(HitDataIndexName.hitSpecialAtk), Vector3.zero);
 	}
 
 	public override void ExcuseState()
 	{
-		while (true)
-		{
-			// Once during the charge window, the opponent is alerted and the NPC becomes
-			// dash-attackable. The canBeDashAtk check keeps it from repeating.
-			while (!(this._runStateTime < this.stateData.chargeEnergyTime) || this._parent.canBeDashAtk)
-			{
-			}
-			this._parent._oppenent.AlertUltimateMove();
-			this._parent.canBeDashAtk = true;
-		}
+		// Once during the charge window, the opponent is alerted and the NPC becomes
+		// dash-attackable. The canBeDashAtk check keeps it from repeating.
+		if (!(this._runStateTime < this.stateData.chargeEnergyTime) || this._parent.canBeDashAtk) return;
+		this._parent._oppenent.AlertUltimateMove();
+		this._parent.canBeDashAtk = true;
 	}
 
 	public override bool CanEnterState()
 	{
-		while (!(this._parent.KI >= this.stateData.kiCost))
-		{
-		}
+		if (!(this._parent.KI >= this.stateData.kiCost)) return false;
 		return true;
 	}
 
@@ -91,11 +81,11 @@ public class UltimateMoveState : NpcState
 	{
 		// mIsStartSkill keeps superSkill from starting twice, and a null superSkill skips the
 		// launch.
-		while (this.mIsStartSkill || !(this.superSkill != null))
+		if (!this.mIsStartSkill && this.superSkill != null)
 		{
+			this.mIsStartSkill = true;
+			this.superSkill.StartSkill(this._parent);
 		}
-		this.mIsStartSkill = true;
-		this.superSkill.StartSkill(this._parent);
 		// Vulnerability ends and the AI task is reported complete on exit.
 		this._parent.canBeDashAtk = false;
 		this._parent.aiControl.CompleteTask();
@@ -104,9 +94,7 @@ public class UltimateMoveState : NpcState
 	public override void CheckNextState()
 	{
 		// An ultimate that landed stays in this state. Otherwise it returns to idle after endTime.
-		while (this.hitUltimateMove || !(this._runStateTime > this.stateData.endTime))
-		{
-		}
+		if (this.hitUltimateMove || !(this._runStateTime > this.stateData.endTime)) return;
 		this._parent.ChangeState(this._parent.idleState);
 	}
 }

@@ -46,27 +46,19 @@ public class UltimateMoveState2 : BasicState
     /// </summary>
     private void SpawnProjectile ()
     {
-		do
-		{
-			Transform _spawn;
-			do
-			{
-				do
-				{
-					_parent.audioHandle.PlaySound (SoundIndex.SUPER_KAME_1);
-					_spawn = _parent.effectSpam.SpawnPrefab (stateData.projectile.prefab);
-					_spawn.position = _parent.CalculatorSpawnPosition (stateData.projectile.offset);
-					_spawn.right = atkDirection;
-					superSkill = _spawn.GetComponent<BaseSkill> ();
-					superSkill.StartSkill (_parent);
-				}
-				while (!(superSkill as KiBlast != null));
-				superSkill.SetHitData (HitDataIndexName.ULTIMATE_MOVE_0, 583f);
-			}
-			while (stateData.projectile.isAutoDestroy);
+		Transform _spawn;
+		_parent.audioHandle.PlaySound (SoundIndex.SUPER_KAME_1);
+		_spawn = _parent.effectSpam.SpawnPrefab (stateData.projectile.prefab);
+		_spawn.position = _parent.CalculatorSpawnPosition (stateData.projectile.offset);
+		_spawn.right = atkDirection;
+		superSkill = _spawn.GetComponent<BaseSkill> ();
+		superSkill.StartSkill (_parent);
+		if (superSkill as KiBlast != null)
+			superSkill.SetHitData (HitDataIndexName.ULTIMATE_MOVE_0, 583f);
+		if (!stateData.projectile.isAutoDestroy)
 			auraFxSpawn.Add (_spawn);
-		}
-		while (prepareFxSpawn.Count <= 0);
+		if (prepareFxSpawn.Count <= 0)
+			return;
         // Once the beam fires, the prepare effects are removed and the list is emptied.
         _parent.effectSpam.DespawnPrefabs(prepareFxSpawn);
         prepareFxSpawn.Clear();
@@ -83,41 +75,31 @@ public class UltimateMoveState2 : BasicState
 
     public override void EnterState()
     {
-		do
-		{
-			_parent.ForceFacingEnemy();
-			_parent.KI -= stateData.kiCost;
-			_parent.audioHandle.PlaySound (SoundIndex.ULTIMATE_1);
-			_parent.animator.Play(AnimationIndex.eAnimationIndex.ULTIMATE_SKILL_0, stateData.animationName);
-			atkDirection = _parent.GetOpDirection();
-			_runStateTime = 595f;
-			spawnAuraFxIndex = 0;
-			spawnPrepareFxIndex = 0;
-			isSpawnProjectile = false;
-			hitUltimateMove = false;
-		}
-		while (!SingletonMono<DataManager>.I.isVibrateOn);
+		_parent.ForceFacingEnemy();
+		_parent.KI -= stateData.kiCost;
+		_parent.audioHandle.PlaySound (SoundIndex.ULTIMATE_1);
+		_parent.animator.Play(AnimationIndex.eAnimationIndex.ULTIMATE_SKILL_0, stateData.animationName);
+		atkDirection = _parent.GetOpDirection();
+		_runStateTime = 0f;
+		spawnAuraFxIndex = 0;
+		spawnPrepareFxIndex = 0;
+		isSpawnProjectile = false;
+		hitUltimateMove = false;
 
-		MMVibrationManager.AndroidVibrate (1226, 1);
+		if (SingletonMono<DataManager>.I.isVibrateOn)
+			MMVibrationManager.AndroidVibrate (1226, 1);
 	}
 
 	public override void ReloadState(ReloadStateParam reloadData)
 	{
-		while (true)
-		{
-			SuperSkillReloadParam superSkillReloadParam;
-			do
-			{
-				do
-				{
-				}
-				while (reloadData == null);
-				superSkillReloadParam = reloadData as SuperSkillReloadParam;
-			}
-			while (!superSkillReloadParam.isLosehitFight);
-			SingletonMono<InGameGUI>.I.pushBtn.SetActive (false);
-			_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0), Vector3.zero);
-		}
+		SuperSkillReloadParam superSkillReloadParam;
+		if (reloadData == null)
+			return;
+		superSkillReloadParam = reloadData as SuperSkillReloadParam;
+		if (superSkillReloadParam == null || !superSkillReloadParam.isLosehitFight)
+			return;
+		SingletonMono<InGameGUI>.I.pushBtn.SetActive (false);
+		_parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_0), Vector3.zero);
 	}
 
     private void SpawnAuraEffect (int _index)
@@ -125,14 +107,11 @@ public class UltimateMoveState2 : BasicState
 		while (true)
 		{
 			Transform _spawn;
-			do
-			{
-				_spawn = _parent.effectSpam.SpawnPrefab (stateData.auraFx [_index].prefab);
-				_spawn.position = _parent.CalculatorSpawnPosition (stateData.auraFx [_index].offset);
-				_spawn.right = atkDirection;
-			}
-			while (stateData.auraFx [_index].isAutoDestroy);
-			auraFxSpawn.Add (_spawn);
+			_spawn = _parent.effectSpam.SpawnPrefab (stateData.auraFx [_index].prefab);
+			_spawn.position = _parent.CalculatorSpawnPosition (stateData.auraFx [_index].offset);
+			_spawn.right = atkDirection;
+			if (!stateData.auraFx [_index].isAutoDestroy)
+				auraFxSpawn.Add (_spawn);
 			break;
 		}
         
@@ -143,14 +122,11 @@ public class UltimateMoveState2 : BasicState
 		while (true)
 		{
 			Transform _spawn;
-			do
-			{
-				_spawn = _parent.effectSpam.SpawnPrefab (stateData.prepareFx [_index].prefab);
-				_spawn.position = _parent.CalculatorSpawnPosition (stateData.prepareFx [_index].offset);
-				_spawn.right = atkDirection;
-			}
-			while (stateData.prepareFx [_index].isAutoDestroy);
-			prepareFxSpawn.Add (_spawn);
+			_spawn = _parent.effectSpam.SpawnPrefab (stateData.prepareFx [_index].prefab);
+			_spawn.position = _parent.CalculatorSpawnPosition (stateData.prepareFx [_index].offset);
+			_spawn.right = atkDirection;
+			if (!stateData.prepareFx [_index].isAutoDestroy)
+				prepareFxSpawn.Add (_spawn);
 			break;
 		}
     }
@@ -160,19 +136,17 @@ public class UltimateMoveState2 : BasicState
 	/// left.
 	/// </summary>
 	public override void ExitState() {
-		do
+		_parent.canBeDashAtk = false;
+		if (auraFxSpawn.Count > 0)
 		{
-			do
-			{
-				_parent.canBeDashAtk = false;
-			}
-			while (auraFxSpawn.Count <= 0);
 			_parent.effectSpam.DespawnPrefabs (auraFxSpawn);
 			auraFxSpawn.Clear();
 		}
-		while (prepareFxSpawn.Count <= 0);
-		_parent.effectSpam.DespawnPrefabs (prepareFxSpawn);
-		prepareFxSpawn.Clear();
+		if (prepareFxSpawn.Count > 0)
+		{
+			_parent.effectSpam.DespawnPrefabs (prepareFxSpawn);
+			prepareFxSpawn.Clear();
+		}
 
 		// Stops the vibration that started on entry.
 		MMVibrationManager.AndroidCancelVibrations ();
@@ -180,41 +154,29 @@ public class UltimateMoveState2 : BasicState
 
 	public override bool CanEnterState()
 	{
-		do
-		{
-		}
-		while (!(_parent.KI >= stateData.kiCost));
+		if (!(_parent.KI >= stateData.kiCost))
+			return false;
 		return true;
 	}
 
     private void AddPrefabs ()
     {
-		while (true)
-		{
-			int _length = stateData.prepareFx.Length;
-			int _index = 0;
-		}
+		int _length = stateData.prepareFx.Length;
+		int _index = 0;
 	}
 
 	public override void CheckNextState()
 	{
-		do
-		{
-		}
-		while (hitUltimateMove || !(_runStateTime > stateData.endTime));
+		if (hitUltimateMove || !(_runStateTime > stateData.endTime))
+			return;
 		_parent.ChangeState(_parent.idleState);
 	}
 
     public override void ExcuseState()
     {
-		while (true)
-		{
-			do
-			{
-			}
-			while (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk);
-			_parent._oppenent.AlertUltimateMove();
-			_parent.canBeDashAtk = true;
-		}
+		if (!(_runStateTime < stateData.chargeEnergyTime) || _parent.canBeDashAtk)
+			return;
+		_parent._oppenent.AlertUltimateMove();
+		_parent.canBeDashAtk = true;
 	}
 }

@@ -15,34 +15,28 @@ public class VictoryState : BasicState
 
 	public override void EnterState()
 	{
-		while (true)
+		// HP is saved at the moment of winning, for GameManager to read afterwards.
+		SingletonMono<GameManager>.I.isWin = true;
+		SingletonMono<GameManager>.I.currentHP = _parent.HP;
+		_parent.StopFacingEnemy();
+		if (_parent.moveHandler.isGrounded)
 		{
-			do
-			{
-				// HP is saved at the moment of winning, for GameManager to read afterwards.
-				SingletonMono<GameManager>.I.isWin = true;
-				SingletonMono<GameManager>.I.currentHP = _parent.HP;
-				_parent.StopFacingEnemy();
-			}
-			while (!_parent.moveHandler.isGrounded);
 			_parent.animator.Play(AnimationIndex.eAnimationIndex.WIN, string.Empty);
 		}
 	}
 
 	public override void ExcuseState() {
-		do
+		if (!_parent.moveHandler.isGrounded)
 		{
-			do
-			{
-			}
-			while (_parent.moveHandler.isGrounded);
 			// Applies gravity while airborne. Velocity is then read back from the move handler, so
 			// collisions are reflected in it.
 			_velocity.y -= (gravity * Time.deltaTime);
 			_parent.moveHandler.move(_velocity * Time.deltaTime);
 			_velocity = _parent.moveHandler.velocity;
 		}
-		while (!_parent.moveHandler.becameGroundedThisFrame);
-		_parent.animator.Play(AnimationIndex.eAnimationIndex.WIN, string.Empty);
+		if (_parent.moveHandler.becameGroundedThisFrame)
+		{
+			_parent.animator.Play(AnimationIndex.eAnimationIndex.WIN, string.Empty);
+		}
 	}
 }
