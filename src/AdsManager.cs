@@ -59,8 +59,11 @@ public class AdsIronSource : Singleton<AdsIronSource>
 		};
 		IronSourceEvents.onRewardedVideoAdShowFailedEvent += delegate
 		{
-			// A failed show clears the callback, so the caller of PlayRewardVideo is never
-			// answered for that attempt.
+			// A failed show answers the caller of PlayRewardVideo as a video not watched to its end.
+			if (rewardVideoEndCallback != null)
+			{
+				rewardVideoEndCallback(AdsManager.AdsVideoEndError.UserCancel);
+			}
 			rewardVideoEndCallback = null;
 		};
 		if (!(SingletonMono<AdsManager>.I).IsBoughtRemoveAds())

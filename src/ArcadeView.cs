@@ -179,16 +179,12 @@ public class ArcadeView : View
                 continue;
             }
 
-            // Coming-soon fighters get no item, which shifts item indexes off record indexes for
-            // any fighter after them.
-            if (ConfigDataManager.configFighter.records[i].price_type == CurrencyType.COMMING_SOON)
-            {
-                continue;
-            }
             var item = Instantiate(characterItem);
             item.transform.SetParent(fighterListContent);
             item.transform.localScale = Vector3.one;
             _characterItems.Add(item.GetComponent<CharacterItem>());
+            // Coming-soon fighters get a hidden item, so item indexes stay record indexes.
+            item.SetActive(ConfigDataManager.configFighter.records[i].price_type != CurrencyType.COMMING_SOON);
         }
     }
     

@@ -117,12 +117,6 @@ public class GameManager : SingletonMono<GameManager>
     public void OnPlay()
     {
         //set up random player
-        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(ConfigDataManager.configFighter.records[player].name))
-        {
-            Singleton<GameDataManager>.I.UseTrial(ConfigDataManager.configFighter.records[player].name);
-        }
-        //end set up player
-
         if (player == -1 || player == ConfigDataManager.configFighter.records.Count - 1)
         {
             var ValidX = GetUnlockedFighter();
@@ -130,16 +124,21 @@ public class GameManager : SingletonMono<GameManager>
             player = ValidX[Random.Range(0, ValidX.Count)];
         }
 
+        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(ConfigDataManager.configFighter.records[player].name))
+        {
+            Singleton<GameDataManager>.I.UseTrial(ConfigDataManager.configFighter.records[player].name);
+        }
+        //end set up player
+
         if (gameMode == GameMode.VERSUS || gameMode == GameMode.TRANING)
         {
 
             if (npc == -1 || npc == ConfigDataManager.configFighter.records.Count - 1)
             {
                 var ValidX = GetUnlockedFighter();
-                // The chosen player is removed so the random opponent can never be a mirror match.
-                // If the player is the only unlocked fighter, the list is empty and the pick
-                // throws.
-                ValidX.Remove(player);
+                // The chosen player is removed so the random opponent is no mirror match, unless
+                // the player is the only unlocked fighter.
+                if (ValidX.Count > 1) ValidX.Remove(player);
 
                 npc = ValidX[Random.Range(0, ValidX.Count)];
             }
@@ -286,12 +285,6 @@ public class GameManager : SingletonMono<GameManager>
     public void BeginMatch()
     {
         //set up random player
-        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(ConfigDataManager.configFighter.records[player].name))
-        {
-            Singleton<GameDataManager>.I.UseTrial(ConfigDataManager.configFighter.records[player].name);
-        }
-        //end set up player
-
         if (player == -1 || player == ConfigDataManager.configFighter.records.Count - 1)
         {
             var ValidX = GetUnlockedFighter();
@@ -299,13 +292,19 @@ public class GameManager : SingletonMono<GameManager>
             player = ValidX[Random.Range(0, ValidX.Count)];
         }
 
+        if (!SingletonMono<DataManager>.I.IsUnlockCharacter(ConfigDataManager.configFighter.records[player].name))
+        {
+            Singleton<GameDataManager>.I.UseTrial(ConfigDataManager.configFighter.records[player].name);
+        }
+        //end set up player
+
         if (gameMode == GameMode.VERSUS || gameMode == GameMode.TRANING)
         {
 
             if (npc == -1 || npc == ConfigDataManager.configFighter.records.Count - 1)
             {
                 var ValidX = GetUnlockedFighter();
-                ValidX.Remove(player);
+                if (ValidX.Count > 1) ValidX.Remove(player);
 
                 npc = ValidX[Random.Range(0, ValidX.Count)];
             }

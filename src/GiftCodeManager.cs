@@ -83,6 +83,11 @@ public class GiftCodeManager : SingletonMono<GiftCodeManager>, ISaveData
             return eReturnCode.InternalError;
         }
 
+        if (request.isHttpError)
+        {
+            return eReturnCode.Invalid_GiftCode;
+        }
+
         string data = request.downloadHandler.text;
         Debug.LogError(data);
         GiftCodeReward reward = JsonUtility.FromJson<GiftCodeReward>(data);

@@ -66,7 +66,7 @@ public class InGameManager : SingletonMono<InGameManager>
     for (int i = 0; i < len; i++)
     {
       resourceStr = "CharacterInfo/" + listLevel[i];
-      fighterDatas[i] = Resources.Load(resourceStr) as CharacterInfo;
+      fighterDatas[i] = Instantiate(Resources.Load(resourceStr)) as CharacterInfo;
 	  // Easy mode raises the player's HP by 20% per level, e.g. 1000 becomes 1200.
 	  if (SingletonMono<DataManager>.I.saveData.gameDifficult == GameDifficult.EASY) {
 		fighterDatas [i].maxHP = (int)(fighterDatas [i].maxHP * 1.2f);
@@ -128,7 +128,7 @@ public class InGameManager : SingletonMono<InGameManager>
 		for (int i = 0; i < len; i++)
 		{
 			resourceStr = "CharacterInfo/"+listLevelNPC[i];
-			fighterDatas[i] = Resources.Load(resourceStr) as CharacterInfo;
+			fighterDatas[i] = Instantiate(Resources.Load(resourceStr)) as CharacterInfo;
 
 			// Hell mode raises the NPC's HP by 20%. The tutorial quarter is applied afterwards,
 			// e.g. 1000 becomes 1200, then 300.

@@ -47,9 +47,9 @@ public class ShopView : View
         if(shopItems == null)
             return;
             
-        // Rows must be skipped by the same two filters AddItems uses, so that j walks shopItems in
-        // step with the built list; if the filters differ, j points at the wrong card or runs past
-        // the end.
+        // Rows are skipped by the same two filters AddItems uses, and a row that got no card when
+        // the list was built (a gift fighter owned since) is skipped too, so that j walks
+        // shopItems in step with the built list.
         List<ConfigFighterRecord> fighterDataList = ConfigDataManager.configFighter.records;
         int j = 0;
         for(int i = 0; i < fighterDataList.Count; i++)
@@ -59,6 +59,9 @@ public class ShopView : View
                 
             if(!SingletonMono<DataManager>.I.IsUnlockCharacter(fighterDataList[i].name) 
                 && fighterDataList[i].price_type == CurrencyType.NOEL_GIFT)
+                continue;
+
+            if(j >= shopItems.Count || shopItems[j].fighterIndex != i)
                 continue;
                 
             if(SingletonMono<DataManager>.I.IsUnlockCharacter(fighterDataList[i].name))
@@ -145,6 +148,8 @@ public class ShopView : View
             // fighterIndex is the row in configFighter.records, not the card's place in shopItems;
             // TryToUnlockCharacter searches by this value.
             item.fighterIndex = fighterIndex;
+            // The card is listed before its state is set, so an unlock on build finds it.
+            shopItems.Add(item);
 
             if(!SingletonMono<DataManager>.I.IsUnlockCharacter(fighterDataList[i].name))
             {
@@ -418,8 +423,6 @@ public class ShopView : View
             {
                 item.SetUnlocked(true);
             }
-            
-            shopItems.Add(item);
         }
     }
 

@@ -184,16 +184,12 @@ public class VersusView : View
             {
                 continue;
             }
-            // COMMING_SOON fighters get no item, which shifts later list positions away from their
-            // record indices.
-            if (ConfigDataManager.configFighter.records[i].price_type == CurrencyType.COMMING_SOON)
-            {
-                continue;
-            }
             var item = Instantiate(characterItem);
             item.transform.SetParent(fighterListContent);
             item.transform.localScale = Vector3.one;
             fighterItemList.Add(item.GetComponent<CharacterItem>());
+            // COMMING_SOON fighters get a hidden item, so list positions stay record indices.
+            item.SetActive(ConfigDataManager.configFighter.records[i].price_type != CurrencyType.COMMING_SOON);
         }
     }
 
@@ -360,9 +356,10 @@ public class VersusView : View
     private void ReloadData()
     {
         SingletonMono<GameManager>.I.RandomMap();
+        mapIndex = SingletonMono<GameManager>.I.map;
         if (stageName != null)
         {
-            stageName.text = ConfigDataManager.configBattleMap.records[0].name;
+            stageName.text = ConfigDataManager.configBattleMap.records[mapIndex].name;
         }
 
         P1DoneBtn.SetActive(true);

@@ -211,7 +211,7 @@ public class FightTests : GameTest
         StartMatch(GameMode.TRANING, 2, 1);
         Do("hold CHARGE");
         Transform();
-        Assert.Equal("FIGHTER_3_L2", player.currentPowerData.name);
+        Assert.Equal("FIGHTER_3_L2(Clone)", player.currentPowerData.name);
         Ultimate(typeof(PlayerUltimateMoveState));
         Assert.Empty(errors);
     }

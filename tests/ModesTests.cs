@@ -82,6 +82,7 @@ public class ModesTests : GameTest
     public void ArcadeDrawsAnOpponentAndAWinPaysTheDifficultysRewardOnceAndCountsTheMission()
     {
         BootToMenu();
+        ConfigDataManager.configFighter.records.Insert(3, new ConfigFighterRecord { name = "SOON", image = "SOON", level_data = "FIGHTER_1", unlock_price = 1, price_type = CurrencyType.COMMING_SOON });
         Do("tap MenuView.OnStartGame", 2f);
         Do("tap SelectModeView.OnSelectMode 0");
         Do("tap SelectModeView.OnDifficultChange");
@@ -91,15 +92,20 @@ public class ModesTests : GameTest
         Assert.Contains("LBL_REWARD: x 200", Commands.Show());
         Do("tap SelectModeView.OnGo", 2f);
         Assert.Equal("ArcadeView", View);
-        Pick(2);
+        // A coming-soon fighter has no tile; the random tile plays an unlocked fighter and uses no
+        // trial.
+        Assert.Throws<ArgumentException>(() => Pick(3));
+        Pick(ConfigDataManager.configFighter.records.Count - 1);
         Do("tap ArcadeView.OnFight");
         Assert.Contains("dialog: BoosterDialog", Commands.Show());
         Do("tap BoosterDialog.OnNext");
         Assert.Equal("PrepareFightView", View);
+        Assert.Contains(Game.player, Game.GetUnlockedFighter());
+        Assert.True(Singleton<GameDataManager>.I.IsTrialAvailable());
         Started();
-        Assert.Same(Level(2), player.currentPowerData);
-        Assert.NotEqual(2, Game.npc);
-        Assert.Same(Level(Game.npc), npc.currentPowerData);
+        Assert.Equal(Level(Game.player).name + "(Clone)", player.currentPowerData.name);
+        Assert.NotEqual(Game.player, Game.npc);
+        Assert.Equal(Level(Game.npc).name + "(Clone)", npc.currentPowerData.name);
 
         int zeni = SingletonMono<DataManager>.I.zeni;
         player.HP -= 10;
@@ -160,17 +166,17 @@ public class ModesTests : GameTest
         Do("tap VersusView.OnP1ChooseDone");
         Pick(4);
         Assert.Equal("no active button BTN_CHOOSE", Assert.Throws<ArgumentException>(() => Pick(2)).Message);
+        // The stage drawn when the view opened is shown, and each change takes the next one.
+        int drawn = Game.map;
+        Assert.Contains("stageName: MAP_" + (drawn + 1), Commands.Show());
         Do("tap VersusView.OnChangeStage");
-        Do("tap VersusView.OnChangeStage");
-        Assert.Contains("stageName: MAP_3", Commands.Show());
-        Do("tap VersusView.OnChangeStage");
-        Assert.Contains("stageName: MAP_1", Commands.Show());
-        Do("tap VersusView.OnChangeStage");
+        Assert.Contains("stageName: MAP_" + ((drawn + 1) % 3 + 1), Commands.Show());
+        while (Game.map != 1) Do("tap VersusView.OnChangeStage");
         Do("tap VersusView.OnP2ChooseDone");
         Do("tap BoosterDialog.OnNext");
         Started();
-        Assert.Same(Level(2), player.currentPowerData);
-        Assert.Same(Level(4), npc.currentPowerData);
+        Assert.Equal(Level(2).name + "(Clone)", player.currentPowerData.name);
+        Assert.Equal(Level(4).name + "(Clone)", npc.currentPowerData.name);
         Assert.StartsWith("MAP_2", UnityEngine.Object.FindObjectOfType<MapInfo>().name);
         Lose();
         Assert.Equal(1, SingletonMono<DataManager>.I.GetDailyMission(MissionName.VERSUSGAMEMODE).number);
@@ -182,6 +188,7 @@ public class ModesTests : GameTest
     {
         Fight(GameMode.STORY);
         Assert.Equal(1200, player.HP);
+        Assert.Equal(1000, Level(5).maxHP);
         PlayerControl first = player;
         SingletonMono<GlobalGUI>.I.loadBattle.EnterBattle(() => { });
         RunUntil(() => first == null, 5f);
@@ -276,7 +283,7 @@ public class ModesTests : GameTest
         Do("tap BoosterDialog.OnNext");
         Assert.False(Singleton<GameDataManager>.I.IsTrialAvailable());
         Started();
-        Assert.Same(Level(21), player.currentPowerData);
+        Assert.Equal(Level(21).name + "(Clone)", player.currentPowerData.name);
         Lose();
         Assert.Contains("dialog: BuyFighterPackDialog (TrialFightDialog)", Commands.Show());
         Do("tap BuyFighterPackDialog.OnOK");

@@ -63,6 +63,13 @@ public class ShopTests : GameTest
         Assert.False(Data.IsUnlockCharacter("FIGHTER_11"));
         Assert.True(Card("FIGHTER_11").BTN_UNLOCK.gameObject.activeSelf);
         Assert.Equal(save, PlayerPrefs.GetString("SAVE_GAME_DATA"));
+        Commands.Run("tap MessageDialog.OnBack");
+
+        // The seasonal gift claimed over the built cards refreshes them; its fighter has no card.
+        DialogManager.Show(DialogIndex.NoelGiftDialog);
+        Tap("NoelGiftDialog.OnClaim");
+        Assert.True(Card("FIGHTER_7").OBJ_UNLOCKED.activeSelf);
+        Assert.Empty(errors);
     }
 
     [Fact]

@@ -1,8 +1,8 @@
 // Replacement for the web host that GiftCodeManager asks for a gift code's reward (GET
 // <host>/raw/<code>): a small HTTP server on 127.0.0.1. It answers a code with that code's entry
 // in a JSON file of codes, {"CODE": {"UDID": "", "Diamond": 100, "Fighter": ["NAME"]}, ...}, read
-// afresh on each request; an unknown code gets 404 with an empty body (which the game reads as no
-// reward). Usage: GiftCodeServer CODES_FILE [PORT]; PORT 0 (the default) takes any free port.
+// afresh on each request; an unknown code gets 404 with a plain-text error page, as a web host
+// answers. Usage: GiftCodeServer CODES_FILE [PORT]; PORT 0 (the default) takes any free port.
 // The chosen port is printed.
 using System;
 using System.Collections.Generic;
@@ -79,7 +79,7 @@ public sealed class GiftCodeServer : IDisposable
             }
             int status = body != null ? 200 : 404;
             Console.WriteLine("[GiftCodeServer] " + requestLine + " -> " + status);
-            byte[] content = Encoding.UTF8.GetBytes(body ?? "");
+            byte[] content = Encoding.UTF8.GetBytes(body ?? "Not Found");
             string head = "HTTP/1.1 " + (status == 200 ? "200 OK" : "404 Not Found") + "\r\n"
                 + "Content-Type: " + (status == 200 ? "application/json" : "text/plain") + "; charset=utf-8\r\n"
                 + "Content-Length: " + content.Length + "\r\n"

@@ -3,7 +3,7 @@
 // ("https://host=http://127.0.0.1:PORT", comma separated) swaps a URL prefix the code names for
 // another; nothing else changes the URL. isDone (and the returned operation) turn true when the
 // request has ended; a request that reaches no server sets isNetworkError and error, an HTTP error
-// status sets error, as in Unity.
+// status sets isHttpError and error, as in Unity.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -41,6 +41,8 @@ namespace UnityEngine.Networking
         public bool isDone => done;
 
         public bool isNetworkError => done && networkError;
+
+        public bool isHttpError => done && !networkError && errorText != null;
 
         public string error => done ? errorText : null;
 
