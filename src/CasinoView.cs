@@ -310,10 +310,10 @@ public partial class CasinoView : View
                 Ease.OutSine, Ease.OutQuad, Ease.OutCubic, Ease.OutQuart,
                 Ease.OutQuint, Ease.OutExpo, Ease.OutCirc
             };
-        // The end value is passed as a Vector3 of Euler angles, so the tween rotates through the
-        // full angle rather than the shortest quaternion path.
+        // The end value is passed as a Vector3 of Euler angles, and SetOptions(false) makes the
+        // tween rotate through the full angle rather than the shortest quaternion path.
         DOTween.To(() => { return RotateObject.transform.rotation; }, x => RotateObject.transform.rotation = x, new Vector3(rotation.x, rotation.y, destination), duration: duration)
-            .SetEase(eases[UnityEngine.Random.Range(0, eases.Length)]).OnComplete(() =>
+            .SetOptions(false).SetEase(eases[UnityEngine.Random.Range(0, eases.Length)]).OnComplete(() =>
            {
                // rewardId is captured here, so the prize granted when the tween ends is the one
                // picked before it started.

@@ -62,7 +62,15 @@ public class CasinoTests : GameTest
         Data.AddDiamond(30);
         // 30000 is past the first slot's chance: the walk goes on to the second, 2 diamonds.
         NextRoll(roll => roll == 30000);
-        Spin("BuySpin");
+        Commands.Run("tap CasinoView.BuySpin");
+        // The wheel turns round through every slot before it stops.
+        var slots = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 195; i++)
+        {
+            EngineLoop.Step();
+            slots.Add((int)(Casino.RewardImages[1].transform.parent.eulerAngles.z / 45));
+        }
+        Assert.Equal(8, slots.Count);
         Assert.Contains("(4 Diamond)", Commands.Show());
         // The wheel that holds the reward images stops on the second slot, 45 degrees round.
         Assert.InRange(Casino.RewardImages[1].transform.parent.eulerAngles.z, 35f, 55f);

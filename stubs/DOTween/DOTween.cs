@@ -25,12 +25,23 @@ namespace DG.Tweening
         }
 
         /// <summary>Tweens a rotation through Euler angles from the getter's current angles to
-        /// endValue, so an end angle several turns away spins through every turn.</summary>
+        /// endValue: by the shortest route (RotateMode.Fast, the default), or through every turn
+        /// to it once SetOptions(false) asks for RotateMode.FastBeyond360.</summary>
         public static TweenerCore<Quaternion, Vector3, QuaternionOptions> To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Vector3 endValue, float duration)
         {
-            return Add(new TweenerCore<Quaternion, Vector3, QuaternionOptions>(null, getter, setter, endValue, duration,
+            TweenerCore<Quaternion, Vector3, QuaternionOptions> tween = null;
+            tween = new TweenerCore<Quaternion, Vector3, QuaternionOptions>(null, getter, setter, endValue, duration,
                 q => q.eulerAngles,
-                (current, start, end, p) => Quaternion.Euler(Vector3.LerpUnclamped(start, end, p))));
+                (current, start, end, p) => Quaternion.Euler(Vector3.LerpUnclamped(start, tween.plugOptions.rotateMode == RotateMode.Fast
+                    ? start + new Vector3(Turn(start.x, end.x), Turn(start.y, end.y), Turn(start.z, end.z))
+                    : end, p)));
+            return Add(tween);
+        }
+
+        /// <summary>The shortest signed turn from one angle to another, within half a turn.</summary>
+        static float Turn(float from, float to)
+        {
+            return ((to - from) % 360f + 540f) % 360f - 180f;
         }
 
         /// <summary>Kills the tweens bound to this target; with complete they first jump to their

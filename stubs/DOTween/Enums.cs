@@ -1,4 +1,4 @@
-// Stand-in for DOTween (tween library): the ease curves, loop types, log setting and callback
+// Stand-in for DOTween (tween library): the ease curves, loop types, rotate modes, log setting and callback
 // delegate the game names.
 namespace DG.Tweening
 {
@@ -20,6 +20,14 @@ namespace DG.Tweening
     {
         Restart,
         Yoyo
+    }
+
+    /// <summary>Fast takes the shortest route to the end angles, never more than half a turn;
+    /// FastBeyond360 turns through every degree to them.</summary>
+    public enum RotateMode
+    {
+        Fast,
+        FastBeyond360
     }
 
     public enum LogBehaviour

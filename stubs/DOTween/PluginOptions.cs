@@ -16,5 +16,6 @@ namespace DG.Tweening.Plugins.Options
 
     public struct QuaternionOptions
     {
+        public RotateMode rotateMode;
     }
 }

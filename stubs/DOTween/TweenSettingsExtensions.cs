@@ -24,6 +24,14 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>useShortest360Route false makes a rotation tween turn through every degree to
+        /// its end angles (RotateMode.FastBeyond360).</summary>
+        public static Tweener SetOptions(this Core.TweenerCore<UnityEngine.Quaternion, UnityEngine.Vector3, Plugins.Options.QuaternionOptions> t, bool useShortest360Route = true)
+        {
+            t.plugOptions.rotateMode = useShortest360Route ? RotateMode.Fast : RotateMode.FastBeyond360;
+            return t;
+        }
+
         /// <summary>Called once the tween has set its final value (not when it is killed).</summary>
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {

@@ -18,6 +18,8 @@ namespace DG.Tweening.Core
         readonly T2 endValue;
         T2 startValue;
 
+        public TPlugOptions plugOptions;
+
         /// <summary>blend(current, start, end, position) gives the value to set; it takes the
         /// current value so that a tween of one channel or axis leaves the others as they are.</summary>
         internal TweenerCore(object target, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration,
