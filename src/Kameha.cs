@@ -235,14 +235,14 @@ public class Kameha : BaseSkill
     {
         Vector3 dir = startPoint.right * spawnScale;
 
-        // Beam length in local units, so the push speed is divided by lossyScale.x. The owner's
-        // speed minus the opponent's push sets the net growth; a negative net shrinks the beam.
-        _distance += (_ownerMoveSpeed - _oppenentMoveSpeed) * Time.deltaTime / transform.lossyScale.x;
+        // Beam length in local units, so the push speed is divided by the size of lossyScale.x. The
+        // owner's speed minus the opponent's push sets the net growth; a negative net shrinks the beam.
+        _distance += (_ownerMoveSpeed - _oppenentMoveSpeed) * Time.deltaTime / Mathf.Abs(transform.lossyScale.x);
 
         Vector3 endP = endPoint.position;
         // The end cap sits one unit short of the collider length, scaled back into world units and
         // flipped by spawnScale when the caster faces left.
-        endP = startPoint.position + dir * (_distance - 1) * transform.lossyScale.x;
+        endP = startPoint.position + dir * (_distance - 1) * Mathf.Abs(transform.lossyScale.x);
         endPoint.position = endP;
 
 
@@ -287,7 +287,7 @@ public class Kameha : BaseSkill
         // ends it.
         _distance = initEndPointSize + initStartPointSize;
         Vector3 endP = endPoint.position;
-        endP = startPoint.position + startPoint.right * spawnScale * _distance * transform.lossyScale.x;
+        endP = startPoint.position + startPoint.right * spawnScale * _distance * Mathf.Abs(transform.lossyScale.x);
         endPoint.position = endP;
 
         Vector2 size = targetBox.size;

@@ -79,14 +79,16 @@ public class KiBlast : BaseSkill
 				if (_skill != null && owner != _skill.GetOwner()) {
 					// A normal blast cannot cancel a super one. When both are the same kind, both
 					// are removed.
-					if (_skill.IsSuperSkill || !IsSuperSkill) {
+					if (!_skill.IsSuperSkill || IsSuperSkill) {
 						_skill.GetDestroy();
+					}
+					if (_skill.IsSuperSkill || !IsSuperSkill) {
 						owner.effectSpam.DespawnPrefab (mTransform);
 					}
 					}
 				
-				// When this shot hit its own owner's blast or was outranked, it is flagged as
-				// destroyed but not despawned here.
+				// When this shot hit its own owner's blast, it is flagged as destroyed but not
+				// despawned here.
 				return;
 			}
 

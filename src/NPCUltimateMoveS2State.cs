@@ -38,8 +38,8 @@ public class NPCUltimateMoveS2State : NPCUltimateMoveState
 		_runStateTime = 0f;
 
 		mNumSpawnedProjectile = 0;
-		// Gap between shots; e.g. create 1, end 3, 5 shots gives 0.5 s. One shot divides by zero.
-		mDeltaTime = ((stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1));
+		// Gap between shots; e.g. create 1, end 3, 4 shots gives 0.5 s, the last before endTime.
+		mDeltaTime = ((stateData.endTime - stateData.projectile.timeCreate) / stateData.numProjectile);
 
 		// The charge aura is optional and skipped when no prefab is set.
 		if(stateData.chargeAuraPrefab.prefab != null)

@@ -106,8 +106,8 @@ public class PlayerChargeEnergyState : BasicState
         else if (_parent.inputCtr.charge == false)
         {
             // Releasing charge only returns to idle after the wind-up, so a transform cannot be
-            // cut short by letting go.
-            if (waitTime < 0f)
+            // cut short by letting go; a charge at full ki on the last level has no wind-up.
+            if (waitTime < 0f || isMaxKi)
             {
                 _parent.ChangeState(_parent.idleState);
             }

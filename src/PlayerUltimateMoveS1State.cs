@@ -55,7 +55,8 @@ public class PlayerUltimateMoveS1State : PlayerUltimateMoveState {
 			mIsStartSkill = true;
 			superSkill.StartSkill (_parent);
 		}
-		MMVibrationManager.AndroidCancelVibrations ();
+		// The base ends the dash-attack window and the vibration.
+		base.ExitState ();
 	}
 
 	public override void ReloadState(ReloadStateParam reloadData) {

@@ -36,9 +36,9 @@ public class PlayerUltimateMoveS2State : PlayerUltimateMoveState {
 		atkDirection = _parent.GetOpDirection();
 		_runStateTime = 0;
 		mNumSpawnedProjectile = 0;
-		// Spacing between shots, e.g. endTime 2, timeCreate 0.5, 4 shots gives 0.5 s. A
-		// numProjectile of 1 divides by zero.
-		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / (stateData.numProjectile - 1);
+		// Spacing between shots, e.g. endTime 2.5, timeCreate 0.5, 4 shots gives 0.5 s, so the
+		// last shot leaves before endTime ends the state.
+		mDeltaTime = (stateData.endTime - stateData.projectile.timeCreate) / stateData.numProjectile;
 		if (SingletonMono<DataManager>.I.isVibrateOn) {
 			MMVibrationManager.AndroidVibrate (10000, 1);
 		}
@@ -104,7 +104,8 @@ public class PlayerUltimateMoveS2State : PlayerUltimateMoveState {
 	}
 
 	public override void ExitState() {
-		MMVibrationManager.AndroidCancelVibrations ();
+		// The base ends the dash-attack window and the vibration.
+		base.ExitState ();
 	}
 
 	public override void CheckNextState () {

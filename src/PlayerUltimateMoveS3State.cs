@@ -94,7 +94,8 @@ public class PlayerUltimateMoveS3State : PlayerUltimateMoveState {
 	}
 
 	public override void ExitState() {
-		MMVibrationManager.AndroidCancelVibrations ();
+		// The base ends the dash-attack window and the vibration.
+		base.ExitState ();
 	}
 
 	public override void CheckNextState () {

@@ -201,10 +201,21 @@ public class FightTests : GameTest
         EngineLoop.Reset();
         StartMatch(GameMode.TRANING, 0, 5);
         Do("hold CHARGE", 0.2f);
+        hp = npc.HP;
         Ultimate(typeof(PlayerUltimateMoveS2State));
+        // Every one of the four blasts leaves before the move ends, and each hits.
+        Assert.Equal(4 * 80, hp - npc.HP);
         Transform();
         RunUntil(() => player.KI >= 50, 2f);
         Ultimate(typeof(PlayerUltimateMoveS3State));
+
+        // A hit while the ultimate charges ends it, and its dash-attack window with it.
+        RunUntil(() => player.KI >= 50, 2f);
+        Do("press KI", 0.3f);
+        Assert.True(player.canBeDashAtk);
+        player.OnGetHit(Hit(HitType.Normal, 1), Vector3.zero);
+        Assert.Equal(player.hitNormalState, player.currentState);
+        Assert.False(player.canBeDashAtk);
 
         // A second level's plain ultimate fires its beam too.
         EngineLoop.Reset();
@@ -213,6 +224,19 @@ public class FightTests : GameTest
         Transform();
         Assert.Equal("FIGHTER_3_L2(Clone)", player.currentPowerData.name);
         Ultimate(typeof(PlayerUltimateMoveState));
+
+        // On the last level a charge at full KI only idles, and letting go ends it, also after a
+        // wind-up that was cut short.
+        Do("release CHARGE", 0.5f);
+        Do("hold CHARGE", 0.1f);
+        Do("press ATK");
+        Do("release CHARGE");
+        RunUntil(() => player.stateID == StateID.IdleStateID, 3f);
+        player.KI = player.currentPowerData.maxKI;
+        Do("hold CHARGE", 0.2f);
+        Assert.Equal(player.chargeEnergyState, player.currentState);
+        Do("release CHARGE", 0.2f);
+        Assert.Equal(player.idleState, player.currentState);
         Assert.Empty(errors);
     }
 
