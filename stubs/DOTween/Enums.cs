@@ -1,5 +1,5 @@
-// Stand-in for DOTween (tween library): the ease curves, loop types, rotate modes, log setting and callback
-// delegate the game names.
+// Stand-in for DOTween (tween library): the ease curves, loop types, rotate modes, log setting and
+// callback delegate the game names.
 namespace DG.Tweening
 {
     /// <summary>The ease curves the game asks for; a tween eases OutQuad unless told otherwise.</summary>
